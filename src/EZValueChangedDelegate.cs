@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the object whose value changed.
+/// </summary>
+public delegate void EZValueChangedDelegate(IUIObject obj);

@@ -1,0 +1,8 @@
+public enum GUILayerBars
+{
+   /// <summary>
+   /// Explicit values index the bar layers.
+   /// </summary>
+   bar_mainMenu=0,
+   bar_ingamegui=1
+}

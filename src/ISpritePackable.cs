@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Data a sprite exposes so it can be packed.
+/// </summary>
+public interface ISpritePackable {
+	GameObject						gameObject					{ get; }
+	
+	TextureAnim[]					States						{ get; set; }
+	SpriteRoot.ANCHOR_METHOD		Anchor						{ get; }
+	
+	Color							Color						{ get; set; }
+	
+	bool							SupportsArbitraryAnimations	{ get; }
+}

@@ -1,0 +1,9 @@
+using Prime31;
+using UnityEngine;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+public class LocalNotification : MonoBehaviour
+{
+}

@@ -1,0 +1,29 @@
+public class SkeletonTriad
+{
+    public int StateId;
+    public int BoneId;
+    public int SpriteId;
+
+    public SkeletonTriad()
+    {
+    }
+
+    public SkeletonTriad(int bone, int st, int spr)
+    {
+        StateId = st;
+        BoneId = bone;
+        SpriteId = spr;
+    }
+
+
+    public override bool Equals(object obj)
+    {
+        SkeletonTriad o = obj as SkeletonTriad;
+        return BoneId == o.BoneId && StateId == o.StateId;
+    }
+
+    public override int GetHashCode()
+    {
+        return base.GetHashCode();
+    }
+}

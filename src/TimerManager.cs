@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Repeating timer polled by TimerManager. Timing reads Time.time, so it follows Time.timeScale.
+/// Ids come from a static counter starting at 1 and are never reused.
+/// </summary>
+public class Timer
+{
+    #region Declarations
+    public delegate void dOnTick();
+    private int id;
+    private static int NEXT_ID = 1;
+    private bool realtime = false;
+    private float duration = 1f;
+    private float startTime = 0;
+    private int maxTicks = 0;
+    #endregion
+    public dOnTick OnTick;
+    private int ticks = 0;
+    //==================================================
+    public Timer(float duration, bool realtime)
+    {
+        this.id = NEXT_ID++;
+        this.duration = duration;
+        this.realtime = realtime;
+        // Timing starts at construction, not when the timer is added to TimerManager.
+        this.startTime = Time.time;
+        this.OnTick = null;
+    }
+    public Timer(float duration, bool realtime, int maxticks, dOnTick OnTick)
+    {
+        this.id = NEXT_ID++;
+        this.duration = duration;
+        this.realtime = realtime;
+        this.startTime = Time.time;
+        this.maxTicks = maxticks;
+        this.OnTick = OnTick;
+    }
+    //==================================================
+    public bool IsTick()
+    {
+        if (!HasMoreTicks())
+        {
+            return false;
+        }
+        float dt = Time.time;
+        if (dt >= startTime + duration)
+        {
+            // Restarts from the current time, not from the due time, so lateness accumulates. With
+            // duration 1, a check at 1.02 puts the next tick at 2.02 or later.
+            startTime = dt;
+            ticks++;
+            return (true);
+        }
+        return (false);
+    }
+    public float GetRemainingTime()
+    {
+        float dt = Time.time;
+
+        if (dt >= startTime + duration)
+        {
+            return 0f;
+        }
+        return startTime + duration - dt;
+    }
+    public bool HasMoreTicks()
+    {
+        // maxTicks of 0 or less means unlimited ticks; the two-argument constructor leaves it at
+        // 0.
+        return (maxTicks <= 0 || maxTicks > ticks);
+    }
+    public int ID()
+    {
+        return id;
+    }
+}
+public class TimerManager : MonoBehaviour
+{
+    //==================================================
+    #region Singletons:TimerManager
+    public static TimerManager Instance;
+    #endregion
+    //==================================================
+    private List<Timer> timers = new List<Timer>();
+    //==================================================
+    private void Awake()
+    {
+        Instance = this;
+    }
+    //--------------------------------------------------
+    private void Update()
+    {
+        for (int i = 0; i < timers.Count; i++)
+        {
+            if (timers[i].IsTick())
+            {
+                if (timers[i].OnTick != null)
+                {
+                    timers[i].OnTick();
+                }
+                if (!timers[i].HasMoreTicks())
+                {
+                    // Exhausted timers are removed right after their last tick; i-- keeps the next
+                    // timer from being skipped.
+                    timers.RemoveAt(i);
+                    i--;
+                }
+            }
+        }
+    }
+    //--------------------------------------------------
+    public int AddTimer(Timer t)
+    {
+        // Returns the id that RemTimer needs; RemTimer ignores unknown ids.
+        timers.Add(t);
+        return t.ID();
+    }
+    public void RemTimer(int id)
+    {
+        for (int i = 0; i < timers.Count; i++)
+        {
+            if (timers[i].ID() == id)
+            {
+                timers.RemoveAt(i);
+                return;
+            }
+        }
+    }
+
+    public void Clear()
+    {
+        timers.Clear();
+    }
+	
+}
