@@ -1478,7 +1478,7 @@ public class Frog : MonoBehaviour
 		DestroyJetpackSound();
 		if (enabled)
 		{
-			jetpackSoundStart = SoundManager.Instance.Play(hasNuclear ? SoundManager.SoundClips.nucjetstart : SoundManager.SoundClips.jetpackstart, 1);
+			jetpackSoundStart = SoundManager.Instance.Play(hasNuclear ? SoundManager.SoundClips.Jetpack_02_start : SoundManager.SoundClips.Jetpack_01_start, 1);
 			TimerManager.Instance.AddTimer(new Timer(hasNuclear ? 1.566f : 1.301f, true, 1, delegate{
 				if (IsJetpacking() && Gamelogic.GameMode.state != GameMode.State.Sink)
 				{
@@ -1487,7 +1487,7 @@ public class Frog : MonoBehaviour
 						jetpackSoundLoop.Stop();
 						Destroy (jetpackSoundLoop.gameObject);
 					}
-					jetpackSoundLoop = SoundManager.Instance.Play(hasNuclear ? SoundManager.SoundClips.nucjetloop : SoundManager.SoundClips.jetpackloop, 0);
+					jetpackSoundLoop = SoundManager.Instance.Play(hasNuclear ? SoundManager.SoundClips.Jetpack_02_loop : SoundManager.SoundClips.Jetpack_01_loop, 0);
 				}
 			}));
 		}
@@ -1501,7 +1501,7 @@ public class Frog : MonoBehaviour
 			jetpackSoundStart.Stop();
 			Destroy(jetpackSoundStart.gameObject);
 			jetpackSoundStart = null;
-			SoundManager.Instance.Play(hasNuclear ? SoundManager.SoundClips.nucjetstop : SoundManager.SoundClips.jetpackstop, 1);
+			SoundManager.Instance.Play(hasNuclear ? SoundManager.SoundClips.Jetpack_02_end : SoundManager.SoundClips.Jetpack_01_end, 1);
 		}
 		if (jetpackSoundLoop != null)
 		{
@@ -1509,7 +1509,7 @@ public class Frog : MonoBehaviour
 			jetpackSoundLoop.Stop();
 			Destroy(jetpackSoundLoop.gameObject);
 			jetpackSoundLoop = null;
-			SoundManager.Instance.Play(hasNuclear ? SoundManager.SoundClips.nucjetstop : SoundManager.SoundClips.jetpackstop, 1);
+			SoundManager.Instance.Play(hasNuclear ? SoundManager.SoundClips.Jetpack_02_end : SoundManager.SoundClips.Jetpack_01_end, 1);
 		}
 	}
 }

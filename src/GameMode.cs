@@ -164,9 +164,9 @@ public class GameMode : MonoBehaviour
 	}
 
 	void ChangePierAnim() {
-		// Range(int, int) excludes the upper bound, so with Count - 1 the last entry is never
-		// picked. The callback chains another random idle when each one ends.
-		Gamelogic.Instance.Froggy.ChangeVisualAnimation(pierAnims[UnityEngine.Random.Range(0, pierAnims.Count - 1)], delegate() { ChangePierAnim(); }, true);
+		// Range(int, int) excludes the upper bound, so Count lets every entry be picked. The
+		// callback chains another random idle when each one ends.
+		Gamelogic.Instance.Froggy.ChangeVisualAnimation(pierAnims[UnityEngine.Random.Range(0, pierAnims.Count)], delegate() { ChangePierAnim(); }, true);
 	}
 
 	void ChangePierFrogSound() {

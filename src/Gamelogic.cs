@@ -31,6 +31,10 @@ public class Gamelogic : MonoBehaviour
 	public static string ADCOLONY_APPID = "YOUR_ADCOLONY_APP_ID";
 	public static string ADCOLONY_ZONEID1 = "YOUR_ADCOLONY_ZONE_ID";
 
+	//Google Analytics account & domain
+	public static string GA_ACCOUNTID = "UA-00000000-0";
+	public static string GA_DOMAIN = "example.com";
+
 	public static readonly float Gravity = -25;
 
 	// PH AdvertCounter
@@ -60,6 +64,7 @@ public class Gamelogic : MonoBehaviour
 		AdColony.OnV4VCResult += IAPPackage.OnV4VCResult;
 
 		AdColony.Configure("1.0.1", ADCOLONY_APPID, new string[] {ADCOLONY_ZONEID1});
+		GoogleAnalyticsHelper.Instance.Settings(GA_ACCOUNTID, GA_DOMAIN);
 
 		InitGame();
 

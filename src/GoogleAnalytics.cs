@@ -115,7 +115,7 @@ public class GoogleAnalytics
 
         if (categoryname != null && actionname != null)
         {
-
+            GoogleAnalyticsHelper.Instance.LogEvent(pagename != null ? pagename : string.Empty, categoryname, actionname, label, value);
         }
     }
 
@@ -136,6 +136,8 @@ public class GoogleAnalytics
         {
             pagename += subPage;
         }
+        if (pagename != null)
+            GoogleAnalyticsHelper.Instance.LogPage(pagename);
     }
 
     /// <summary>

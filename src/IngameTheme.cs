@@ -220,7 +220,7 @@ public class IngameTheme : GUIBar
 
 	public void UpdateTheme(Vector3 froggyPos, Vector3 froggyPosChange)
 	{
-		if (Gamelogic.GameMode.state >= GameMode.State.Wingsuit)
+		if (Gamelogic.GameMode.state >= GameMode.State.Fly)
 		{
 			DynamicWater.Displace(froggyPosChange.x);
 			UpdateCamera(froggyPos);
@@ -310,9 +310,9 @@ public class IngameTheme : GUIBar
 		Vector3 cameraMiddlePos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width >> 1, 0f, 0f));
 		
 		Layer_Background.position = new Vector3(themeOffset + cameraPos.x, -GfxSettings.Instance().GetScreenHeight() / 2f, Layer_Background.position.z);	
-		// The foreground is parked at y -1000 until the Wingsuit state, and after that it follows
+		// The foreground is parked at y -1000 until the Fly state, and after that it follows
 		// the camera's vertical middle.
-		Layer_Foreground.position = new Vector3(themeOffset + cameraPos.x, Gamelogic.GameMode.state >= GameMode.State.Wingsuit ? cameraMiddlePos.y : -1000f, Layer_Foreground.position.z);	
+		Layer_Foreground.position = new Vector3(themeOffset + cameraPos.x, Gamelogic.GameMode.state >= GameMode.State.Fly ? cameraMiddlePos.y : -1000f, Layer_Foreground.position.z);	
 		Layer_InAir.position = new Vector3(themeOffset + cameraPos.x, cameraMiddlePos.y, Layer_InAir.position.z);	
 	}
 

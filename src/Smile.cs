@@ -22,4 +22,5 @@ public class Smile
     public static string FONT_COLOR_ENDGAME_CASH = "[#ffae00]";
     public static string FONT_COLOR_IAP_DATA = "[#f99d1c]";
     public static string FONT_COLOR_IAP_REALVALUE = "[#EF4124]";
+    public const string NBSP = "\u00A0";
 }
