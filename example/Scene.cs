@@ -231,7 +231,7 @@ public static class Scene
 				continue;
 			Type type = field.FieldType;
 			bool isObject = type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && type != typeof(AudioSource));
-			if (!isObject || field.IsNotSerialized || type.IsAbstract || field.GetValue(component) as Object != null)
+			if (!isObject || field.IsDefined(typeof(NonSerializedAttribute)) || type.IsAbstract || field.GetValue(component) as Object != null)
 				continue;
 			bool prefab = field.Name.ToLower().Contains("prefab") || field.Name.StartsWith("i_card");
 			GameObject go = prefab ? Host.CreatePrefab(field.Name) : Child(component.transform, field.Name);

@@ -31,9 +31,20 @@ public static class World
 		Program.Wait(seconds);
 	}
 
+	/// <summary>The top popup as T, or null when the top is another kind or there is none.</summary>
 	public static T Popup<T>() where T : GUIPopUp
 	{
-		GUIPopUp top = GUIPopUpLayer.Instance.GetTopPopup();
-		return top as T;
+		return GUIPopUpLayer.Instance.GetTopPopup() as T;
+	}
+
+	/// <summary>From the menu to the pier (the first run's tutorial closed), state Throw.</summary>
+	public static void StartRun()
+	{
+		Tap("btn_play");
+		Wait(1);
+		if (Popup<TutorialGUI>() != null)
+			Tap("btn_ok");
+		Wait(0.5f);
+		Assert.Equal(GameMode.State.Throw, Gamelogic.GameMode.state);
 	}
 }
