@@ -102,7 +102,7 @@ public static class Scene
 		theme.Layer_Background = Child(theme.transform, "Background").transform;
 		theme.Layer_Foreground = Child(theme.transform, "Foreground").transform;
 		theme.Layer_InAir = Child(theme.transform, "InAir").transform;
-		// The surface the frog meets: water, or lava on the mountain theme, 230 above the foreground's base.
+		// The surface the frog meets (water, or lava on the mountain theme): its top lies 40 below the water line at 230 above the foreground, deep enough for the first jumps' tap hand (Frog.cs:634).
 		GameObject surface = Child(theme.Layer_Foreground, "dynamic_water");
 		surface.transform.localPosition = new Vector3(0, 230, 0);
 		theme.DynamicWater = surface.AddComponent<Water>();
@@ -110,7 +110,7 @@ public static class Scene
 		IngameObject surfaceType = surface.AddComponent<IngameObject>();
 		surfaceType.type = type == IngameTheme.eIngameThemeType.sea ? IngameObject.Type.water : IngameObject.Type.lava;
 		BoxCollider box = surface.AddComponent<BoxCollider>();
-		box.center = new Vector3(0, -80, 0);
+		box.center = new Vector3(0, -120, 0);
 		box.size = new Vector3(8000, 160, 100000);
 		if (type == IngameTheme.eIngameThemeType.sea)
 		{
@@ -125,8 +125,9 @@ public static class Scene
 		Fill(theme.WaterSplash);
 		theme.BestDistanceComp = Child(theme.Layer_InAir, "BestDistanceComp").AddComponent<IngameMovingObject>();
 
-		Pool(theme.FarWaterObjectList, theme.Layer_Background, "farwater", 2, null, 0);
-		Pool(theme.MountainList, theme.Layer_Background, "mountain", 2, null, 0);
+		// Slow layers keep their objects on screen long: enough mountains and far objects for a long run.
+		Pool(theme.FarWaterObjectList, theme.Layer_Background, "farwater", 4, null, 0);
+		Pool(theme.MountainList, theme.Layer_Background, "mountain", 8, null, 0);
 		Pool(theme.CloudList, theme.Layer_InAir, "cloud", 2, null, 0);
 		Pool(theme.StarList, theme.Layer_InAir, "star", 12, IngameObject.Type.star, 40);
 		Pool(theme.StarGoldList, theme.Layer_InAir, "star_gold", 4, IngameObject.Type.star_gold, 40);
@@ -135,7 +136,7 @@ public static class Scene
 		Pool(theme.OnWaterHelperIngameObjectList_mines, theme.Layer_Foreground, "mine", 3, IngameObject.Type.akna, 60);
 		Pool(theme.MysteryBoxList, theme.Layer_InAir, "mystery_box", 2, IngameObject.Type.mystery_box, 60);
 		Pool(theme.PowerupList, theme.Layer_InAir, "magnet", 2, IngameObject.Type.magnet, 60);
-		Pool(theme.LavaStoneList, theme.Layer_InAir, "lava_stone", 3, IngameObject.Type.lava_stone, 50);
+		Pool(theme.LavaStoneList, theme.Layer_InAir, "lava_stone", 5, IngameObject.Type.lava_stone, 50);
 		foreach (IngameMovingObject star in theme.StarList)
 			star.gameObject.AddComponent<FroggyMagnet>();
 		foreach (IngameMovingObject bird in theme.FlyingIngameObjectList)
