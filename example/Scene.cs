@@ -107,6 +107,9 @@ public static class Scene
 		surface.transform.localPosition = new Vector3(0, 230, 0);
 		theme.DynamicWater = surface.AddComponent<Water>();
 		theme.DynamicWater.themeType = type;
+		theme.DynamicWater.Tension = 0.025f;
+		theme.DynamicWater.Dampening = 0.025f;
+		theme.DynamicWater.Spread = 0.25f;
 		IngameObject surfaceType = surface.AddComponent<IngameObject>();
 		surfaceType.type = type == IngameTheme.eIngameThemeType.sea ? IngameObject.Type.water : IngameObject.Type.lava;
 		BoxCollider box = surface.AddComponent<BoxCollider>();

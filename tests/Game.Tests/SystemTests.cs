@@ -56,19 +56,7 @@ public class SystemTests
 	public void TrackedPageviewsAndEventsReachTheTrackingRequest()
 	{
 		World.Start();
-		StringWriter log = new StringWriter();
-		TextWriter stdout = Console.Out;
-		Console.SetOut(log);
-		try
-		{
-			World.Tap("btn_moregames");
-		}
-		finally
-		{
-			Console.SetOut(stdout);
-		}
-
-		string requests = log.ToString();
+		string requests = World.Logged(() => World.Tap("btn_moregames"));
 		Assert.Contains("WWW GET http://www.google-analytics.com/__utm.gif?", requests);
 		Assert.Contains("utmp=/PlayhavenMoreGames", requests);
 		Assert.Contains("utme=5(Mainmenu*mainmenu_open_moregames)", requests);

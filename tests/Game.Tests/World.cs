@@ -31,6 +31,23 @@ public static class World
 		Program.Wait(seconds);
 	}
 
+	/// <summary>What the game logs (Debug.Log writes to standard output) while the action runs.</summary>
+	public static string Logged(System.Action action)
+	{
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.IO.TextWriter stdout = System.Console.Out;
+		System.Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			System.Console.SetOut(stdout);
+		}
+		return log.ToString();
+	}
+
 	/// <summary>The top popup as T, or null when the top is another kind or there is none.</summary>
 	public static T Popup<T>() where T : GUIPopUp
 	{
