@@ -25,7 +25,7 @@ public class GUIBarLayer : MonoBehaviour {
 	/// <summary>
 	/// The live bar of that kind, or null; a destroyed bar compares equal to null.
 	/// </summary>
-	public GUIBar GetActivePanel(GUILayerBars bar)
+	private GUIBar GetActivePanel(GUILayerBars bar)
 	{
 		GUIBar panel;
 		if (activeBars.TryGetValue(bar, out panel) && panel != null){

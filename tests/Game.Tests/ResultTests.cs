@@ -55,11 +55,7 @@ public class ResultTests
 		World.Tap("btn_continue");
 		RunTests.Await<UpgradeGUI>();
 		World.Tap("btn_continue");
-		World.Wait(1);
-		Assert.NotSame(run, Mode);
-		Assert.Equal(GameMode.State.Throw, Mode.state);
-		Assert.Null(World.Popup<GUIPopUp>());
-		Assert.Equal(1f, Time.timeScale);
+		RunTests.AssertNewRun(run);
 	}
 
 	[Fact]

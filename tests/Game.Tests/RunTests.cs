@@ -233,8 +233,14 @@ public class RunTests
 		World.Key(KeyCode.Escape);
 		Assert.NotNull(World.Popup<PauseGUI>());
 		World.Tap("btn_retry");
+		AssertNewRun(run);
+	}
+
+	/// <summary>A second later a new run waits on the pier, no popup open and time running.</summary>
+	internal static void AssertNewRun(GameMode previous)
+	{
 		World.Wait(1);
-		Assert.NotSame(run, Mode);
+		Assert.NotSame(previous, Mode);
 		Assert.Equal(GameMode.State.Throw, Mode.state);
 		Assert.Null(World.Popup<GUIPopUp>());
 		Assert.Equal(1f, Time.timeScale);
