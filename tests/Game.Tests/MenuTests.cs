@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,7 @@ public class MenuTests
 {
 	static MainMenuGUI Menu()
 	{
-		return GUIBarLayer.Instance.GetActivePanel(GUILayerBars.bar_mainMenu) as MainMenuGUI;
+		return GUIBarLayer.Instance.GetComponentsInChildren<MainMenuGUI>().FirstOrDefault();
 	}
 
 	static float Z(GUIPopUp popup)

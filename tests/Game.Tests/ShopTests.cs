@@ -106,7 +106,7 @@ public class ShopTests
 
 		Assert.Null(World.Popup<GUIPopUp>());
 		Assert.True(Gamelogic.GameMode == null);
-		Assert.NotNull(GUIBarLayer.Instance.GetActivePanel(GUILayerBars.bar_mainMenu));
+		Assert.NotEmpty(GUIBarLayer.Instance.GetComponentsInChildren<MainMenuGUI>());
 	}
 
 	[Fact]

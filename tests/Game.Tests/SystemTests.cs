@@ -118,4 +118,22 @@ public class SystemTests
 		Assert.Equal(2, limited);
 		Assert.Equal(1, endless);
 	}
+
+	[Fact]
+	public void KongregateCallbacksReachTheirListenersAndUsingAnItemPostsIt()
+	{
+		World.Start();
+		string[] bought = null;
+		KongregateAPIManager.OnPurchaseResult = (items, success) => bought = success ? items : null;
+		string log = World.Logged(() =>
+		{
+			KongregateAPIManager.API_OnPurchaseResult(new[] { "coins" }, true);
+			Gamelogic.Instance.StartCoroutine(new KongregateItem(42, "coins", "", 1).Use());
+			World.Wait(0.1f);
+		});
+		KongregateAPIManager.OnPurchaseResult = null;
+		Assert.Equal(new[] { "coins" }, bought);
+		Assert.Contains("WWW POST https://www.kongregate.com/api/use_item.json", log);
+		Assert.Contains("id=42", log);
+	}
 }
