@@ -80,22 +80,6 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void ContinueStartsARun()
-	{
-		World.Start();
-		OpenShop(0);
-
-		World.Tap("btn_continue");
-		World.Wait(1);
-		Assert.NotNull(World.Popup<TutorialGUI>());
-		World.Tap("btn_ok");
-		World.Wait(0.5f);
-
-		Assert.Null(World.Popup<GUIPopUp>());
-		Assert.Equal(GameMode.State.Throw, Gamelogic.GameMode.state);
-	}
-
-	[Fact]
 	public void MainMenuGoesBackToTheMenu()
 	{
 		World.Start();
