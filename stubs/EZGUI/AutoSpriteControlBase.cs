@@ -24,9 +24,6 @@ public class AutoSpriteControlBase : AutoSpriteBase, IUIObject
 		set { data = value; }
 	}
 
-	GameObject IUIObject.gameObject { get { return gameObject; } }
-	Transform IUIObject.transform { get { return transform; } }
-
 	/// <summary>
 	/// True while the control is enabled and its GameObject active in the hierarchy.
 	/// </summary>

@@ -30,11 +30,6 @@ public interface IUIObject : IEZDragDrop
 	/// Project modification: true while the control is not DISABLED.
 	/// </summary>
 	bool IsReleaseEnabled { get; }
-	bool controlIsEnabled { get; set; }
-	GameObject gameObject { get; }
-	Transform transform { get; }
-	void OnInput(ref POINTER_INFO ptr);
-	void SetInputDelegate(EZInputDelegate del);
 }
 
 /// <summary>
@@ -42,7 +37,6 @@ public interface IUIObject : IEZDragDrop
 /// </summary>
 public struct EZDragDropParams
 {
-	public EZDragDropEvent evt;
 }
 
 /// <summary>

@@ -14,9 +14,6 @@ public class SpriteRoot : MonoBehaviour
 	[SerializeField] Rect uvRect;
 	[SerializeField] Vector3 offset;
 
-	public Rect UVRect { get { return uvRect; } }
-	public Vector3 Offset { get { return offset; } }
-
 	public void SetSize(float w, float h)
 	{
 		width = w;
@@ -40,7 +37,6 @@ public class SpriteRoot : MonoBehaviour
 [Serializable]
 public class UVAnimation
 {
-	public string name;
 }
 
 /// <summary>
@@ -50,8 +46,6 @@ public class AutoSpriteBase : SpriteRoot
 {
 	public UVAnimation[] animations;
 	[SerializeField] int curAnimIndex = -1;
-
-	public int CurAnimIndex { get { return curAnimIndex; } }
 
 	public void PlayAnim(int index)
 	{

@@ -11,8 +11,6 @@ public class UIButton : AutoSpriteControlBase
 	[SerializeField] CONTROL_STATE m_ctrlState = CONTROL_STATE.NORMAL;
 	bool needTapSound = true;
 
-	public CONTROL_STATE controlState { get { return m_ctrlState; } }
-
 	/// <summary>
 	/// Project modification: whether a tap on this button should sound.
 	/// </summary>

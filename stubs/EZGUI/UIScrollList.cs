@@ -12,14 +12,7 @@ public class UIScrollList : MonoBehaviour
 	List<UIListItemContainer> items = new List<UIListItemContainer>();
 	float scrollPosition;
 
-	public int Count { get { return items.Count; } }
-
 	public float ScrollPosition { get { return scrollPosition; } }
-
-	public UIListItemContainer GetItem(int index)
-	{
-		return items[index];
-	}
 
 	/// <summary>
 	/// Appends the item and parents it under the list, keeping its local position.

@@ -70,8 +70,6 @@ public static class SwarmLoginManager
 
 	static readonly List<LoginStatusDelegate> listeners = new List<LoginStatusDelegate>();
 
-	public static int ListenerCount { get { return listeners.Count; } }
-
 	public static void addLoginListener(LoginStatusDelegate listener)
 	{
 		Debug.Log("SwarmLoginManager.addLoginListener");

@@ -35,6 +35,6 @@ namespace UnityEngine
 
 		public static int width { get { return s_Width; } }
 		public static int height { get { return s_Height; } }
-		public static Resolution currentResolution { get { return new Resolution { width = s_Width, height = s_Height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = s_Width, height = s_Height }; } }
 	}
 }

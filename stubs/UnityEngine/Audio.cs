@@ -7,7 +7,7 @@ namespace UnityEngine
 
 		internal AudioClip() { }
 
-		// Seconds; a blank clip lasts 1 s (Host.SetClipLength changes it).
+		// Seconds; a blank clip lasts 1 s.
 		public float length { get { return m_Length; } }
 	}
 

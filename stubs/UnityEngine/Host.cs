@@ -44,12 +44,6 @@ namespace UnityEngine
 		public static Vector3 MousePosition { get { return Input.s_MousePosition; } set { Input.s_MousePosition = value; } }
 		public static Vector3 Acceleration { get { return Input.s_Acceleration; } set { Input.s_Acceleration = value; } }
 
-		public static void SetScreen(int width, int height)
-		{
-			Screen.s_Width = width;
-			Screen.s_Height = height;
-		}
-
 		public static NetworkReachability InternetReachability
 		{
 			get { return Application.s_Reachability; }
@@ -64,8 +58,5 @@ namespace UnityEngine
 
 		public static void SendApplicationPause(bool paused) { World.SendToAll("OnApplicationPause", paused); }
 		public static void SendApplicationFocus(bool focused) { World.SendToAll("OnApplicationFocus", focused); }
-
-		// Blank clips last 1 s; this gives one another length.
-		public static void SetClipLength(AudioClip clip, float seconds) { clip.m_Length = seconds; }
 	}
 }

@@ -17,13 +17,9 @@ namespace UnityEngine
 	public sealed class Input
 	{
 		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> s_HeldLastFrame = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 		internal static Vector3 s_MousePosition, s_Acceleration;
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
-		// True only in the first frame the key is held.
-		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 		public static Vector3 acceleration { get { return s_Acceleration; } }
 
@@ -33,24 +29,9 @@ namespace UnityEngine
 			else s_Held.Remove(key);
 		}
 
-		internal static void BeginFrame()
-		{
-			s_Down.Clear();
-			foreach (KeyCode k in s_Held)
-				if (!s_HeldLastFrame.Contains(k)) s_Down.Add(k);
-		}
-
-		internal static void EndFrame()
-		{
-			s_HeldLastFrame.Clear();
-			s_HeldLastFrame.UnionWith(s_Held);
-		}
-
 		internal static void Reset()
 		{
 			s_Held.Clear();
-			s_HeldLastFrame.Clear();
-			s_Down.Clear();
 			s_MousePosition = Vector3.zero;
 			s_Acceleration = Vector3.zero;
 		}

@@ -10,7 +10,6 @@ namespace UnityEngine
 
 		// Runs the routine at once up to its first yield; the result can be yielded to wait for it.
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { World.StopCoroutines(this); }
 	}
 
 	public class YieldInstruction { }

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		// The project's fixed layer table; -1 for an unknown name.
 		public static int NameToLayer(string layerName) { return System.Array.IndexOf(s_Names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : ""; }
 	}
 
 	public class Collider : Component
@@ -50,48 +49,20 @@ namespace UnityEngine
 			WorldBox(out Vector3 min, out Vector3 max);
 			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 		}
-
-		// The nearest point on the box's surface.
-		internal Vector3 SurfacePoint(Vector3 p)
-		{
-			WorldBox(out Vector3 min, out Vector3 max);
-			float[] d = { p.x - min.x, max.x - p.x, p.y - min.y, max.y - p.y, p.z - min.z, max.z - p.z };
-			int best = 0;
-			for (int i = 1; i < 6; i++) if (d[i] < d[best]) best = i;
-			switch (best)
-			{
-				case 0: p.x = min.x; break;
-				case 1: p.x = max.x; break;
-				case 2: p.y = min.y; break;
-				case 3: p.y = max.y; break;
-				case 4: p.z = min.z; break;
-				default: p.z = max.z; break;
-			}
-			return p;
-		}
 	}
 
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
 	public class ControllerColliderHit
 	{
-		internal CharacterController m_Controller;
 		internal Collider m_Collider;
-		internal Vector3 m_Point;
 
-		public CharacterController controller { get { return m_Controller; } }
-		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
-		public Transform transform { get { return m_Collider.transform; } }
-		public Vector3 point { get { return m_Point; } }
 	}
 
 	public class CharacterController : Collider
 	{
 		readonly HashSet<Collider> m_Triggers = new HashSet<Collider>();
-		bool m_Grounded;
-
-		public bool isGrounded { get { return m_Grounded; } }
 
 		// Moves the transform by motion, then reports every enabled box the new position lies in:
 		// a solid box sends OnControllerColliderHit to this object, a trigger sends OnTriggerEnter on entering.
@@ -114,12 +85,11 @@ namespace UnityEngine
 				else if (inside)
 				{
 					hit = true;
-					ControllerColliderHit info = new ControllerColliderHit { m_Controller = this, m_Collider = box, m_Point = box.SurfacePoint(p) };
+					ControllerColliderHit info = new ControllerColliderHit { m_Collider = box };
 					World.SendTo(gameObject, "OnControllerColliderHit", info);
 				}
 				if (m_Destroyed || !gameObject.activeInHierarchy) break;
 			}
-			m_Grounded = hit;
 			return hit ? CollisionFlags.Below : CollisionFlags.None;
 		}
 	}
@@ -133,11 +103,6 @@ namespace UnityEngine
 		[SerializeField] float m_Mass = 1f;
 		[SerializeField] bool m_IsKinematic;
 
-		public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-		public float mass { get { return m_Mass; } set { m_Mass = value; } }
-		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
-
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (m_IsKinematic) return;

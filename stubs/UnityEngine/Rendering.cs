@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		[SerializeField] bool m_Orthographic = true;
 		[SerializeField] float m_OrthographicSize = 5f;
 
 		// The first enabled camera on an active object tagged "MainCamera".
@@ -20,7 +19,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
 		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 
 		// Orthographic projection around the camera's position; rotation is ignored.
@@ -30,22 +28,13 @@ namespace UnityEngine
 			Vector3 cam = transform.position;
 			return new Vector3(cam.x + (p.x - Screen.width / 2f) * unit, cam.y + (p.y - Screen.height / 2f) * unit, cam.z + p.z);
 		}
-
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			float unit = m_OrthographicSize / (Screen.height / 2f);
-			Vector3 cam = transform.position;
-			return new Vector3((p.x - cam.x) / unit + Screen.width / 2f, (p.y - cam.y) / unit + Screen.height / 2f, p.z - cam.z);
-		}
 	}
 
 	public class Renderer : Component
 	{
-		[SerializeField] bool m_Enabled = true;
 		[SerializeField] Material m_Material;
 		Material m_Instance;
 
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
 
 		// The first read makes this renderer its own copy of the shared material, like Unity.
@@ -89,14 +78,12 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		internal Texture2D() { }
-		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
 	}
 
 	public class Material : Object
 	{
 		Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
 		Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-		Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
 		internal Material() : this((Shader)null) { }
 		public Material(Shader shader) { this.shader = shader; color = Color.white; }
@@ -107,7 +94,6 @@ namespace UnityEngine
 			color = source.color;
 			m_Textures = new Dictionary<string, Texture>(source.m_Textures);
 			m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
-			m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
 		}
 
 		public Shader shader { get; set; }
@@ -115,14 +101,11 @@ namespace UnityEngine
 
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		public Texture GetTexture(string propertyName) { return m_Textures.TryGetValue(propertyName, out Texture t) ? t : null; }
 		public void SetTexture(string propertyName, Texture texture) { m_Textures[propertyName] = texture; }
 		public Vector2 GetTextureOffset(string propertyName) { return m_Offsets.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.zero; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
-		public Vector2 GetTextureScale(string propertyName) { return m_Scales.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.one; }
-		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
 
 		internal override Object CloneAsset() { return new Material(this); }
 	}
@@ -155,25 +138,8 @@ namespace UnityEngine
 	public sealed class MeshFilter : Component
 	{
 		[SerializeField] Mesh m_Mesh;
-		Mesh m_Instance;
 
 		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
-
-		// The first read makes this filter its own copy of the shared mesh, like Unity.
-		public Mesh mesh
-		{
-			get
-			{
-				if (m_Mesh == null || !ReferenceEquals(m_Mesh, m_Instance))
-				{
-					m_Instance = m_Mesh == null ? new Mesh() : (Mesh)m_Mesh.CloneAsset();
-					if (m_Mesh != null) m_Instance.name = m_Mesh.name + " Instance";
-					m_Mesh = m_Instance;
-				}
-				return m_Mesh;
-			}
-			set { m_Mesh = m_Instance = value; }
-		}
 	}
 
 	public sealed class Resources
@@ -196,8 +162,5 @@ namespace UnityEngine
 			World.resources[key] = o;
 			return o;
 		}
-
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 	}
 }

@@ -181,7 +181,6 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			Time.BeginFrame(dt);
-			Input.BeginFrame();
 			float frameDelta = Time.deltaTime;
 
 			foreach (MonoBehaviour b in behaviours.ToArray())
@@ -207,7 +206,6 @@ namespace UnityEngine
 			CallAll("OnGUI");
 			Resume(Wait.EndOfFrame);
 			RunDestroys();
-			Input.EndFrame();
 		}
 
 		// ---- coroutines ----

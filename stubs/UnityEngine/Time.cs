@@ -4,11 +4,10 @@ namespace UnityEngine
 	public sealed class Time
 	{
 		internal static double s_Time, s_Realtime, s_SinceLevelLoad;
-		internal static float s_DeltaTime, s_UnscaledDeltaTime, s_TimeScale = 1f;
+		internal static float s_DeltaTime, s_TimeScale = 1f;
 		internal static int s_FrameCount;
 
 		public static float deltaTime { get { return s_DeltaTime; } }
-		public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
 		public static float time { get { return (float)s_Time; } }
 		public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
 		public static float timeSinceLevelLoad { get { return (float)s_SinceLevelLoad; } }
@@ -27,7 +26,6 @@ namespace UnityEngine
 
 		internal static void BeginFrame(float dt)
 		{
-			s_UnscaledDeltaTime = dt;
 			s_DeltaTime = dt * s_TimeScale;
 			s_Time += s_DeltaTime;
 			s_Realtime += dt;
@@ -38,7 +36,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Time = s_Realtime = s_SinceLevelLoad = 0;
-			s_DeltaTime = s_UnscaledDeltaTime = 0f;
+			s_DeltaTime = 0f;
 			s_TimeScale = 1f;
 			s_FrameCount = 0;
 			fixedDeltaTime = 0.02f;

@@ -31,8 +31,6 @@ namespace UnityEngine
 			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
 		// Parent scales times the local scale (rotation ignored, as an approximation like Unity's).
 		public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
 
@@ -41,9 +39,6 @@ namespace UnityEngine
 		{
 			return Vector3.Scale(Inverse(lossyScale), Quaternion.Inverse(rotation) * (p - position));
 		}
-
-		// Moves along the object's own axes.
-		public void Translate(Vector3 translation) { position += rotation * translation; }
 
 		static Vector3 Inverse(Vector3 s)
 		{
@@ -54,7 +49,6 @@ namespace UnityEngine
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			if (ReferenceEquals(newParent, null) || newParent.m_Destroyed) newParent = null;
@@ -79,9 +73,6 @@ namespace UnityEngine
 			}
 			World.ActivationChanged(gameObject, was);
 		}
-
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 
 		// A direct child by name; "a/b" walks down. Inactive children are found too.
 		public Transform Find(string name)

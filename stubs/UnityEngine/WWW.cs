@@ -12,8 +12,6 @@ namespace UnityEngine
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
 		// The url-encoded body: name=value&...
-		public byte[] data { get { return Encoding.UTF8.GetBytes(Body); } }
-
 		internal string Body
 		{
 			get
@@ -50,10 +48,7 @@ namespace UnityEngine
 
 		public string url { get { return m_Url; } }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public string error { get { return "no network: requests are not sent"; } }
-		public string text { get { return ""; } }
-		public byte[] bytes { get { return new byte[0]; } }
 
 		// Percent-encoding of the UTF-8 bytes (lower-case hex), spaces as '+'.
 		public static string EscapeURL(string s)
