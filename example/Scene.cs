@@ -118,8 +118,7 @@ public static class Scene
 		if (type == IngameTheme.eIngameThemeType.sea)
 		{
 			theme.lauchMachine = Child(theme.transform, "lauchMachine").AddComponent<LauchMachine>();
-			Child(theme.lauchMachine.transform, "FX_smoke").AddComponent<ParticleSystem>();
-			theme.lauchMachine.FX_smoke = theme.lauchMachine.transform.FindChild("FX_smoke");
+			theme.lauchMachine.FX_smoke = Child(theme.lauchMachine.transform, "FX_smoke").AddComponent<ParticleSystem>().transform;
 			Fill(theme.lauchMachine);
 		}
 		theme.WaterSplash = Child(theme.Layer_InAir, "WaterSplash").AddComponent<WaterSplash>();
@@ -208,11 +207,16 @@ public static class Scene
 	/// <summary>A prefab with one component, its unset fields filled.</summary>
 	static T Prefab<T>(string name) where T : Component
 	{
-		GameObject go = Host.CreatePrefab(name);
-		go.AddComponent<Renderer>();
-		T component = go.GetComponent<T>() ?? go.AddComponent<T>();
+		T component = BlankPrefab(name).AddComponent<T>();
 		Fill(component);
 		return component;
+	}
+
+	static GameObject BlankPrefab(string name)
+	{
+		GameObject go = Host.CreatePrefab(name);
+		go.AddComponent<Renderer>();
+		return go;
 	}
 
 	static GameObject Child(Transform parent, string name)
@@ -238,9 +242,7 @@ public static class Scene
 			if (!isObject || field.IsDefined(typeof(NonSerializedAttribute)) || type.IsAbstract || field.GetValue(component) as Object != null)
 				continue;
 			bool prefab = field.Name.ToLower().Contains("prefab") || field.Name.StartsWith("i_card");
-			GameObject go = prefab ? Host.CreatePrefab(field.Name) : Child(component.transform, field.Name);
-			if (prefab)
-				go.AddComponent<Renderer>();
+			GameObject go = prefab ? BlankPrefab(field.Name) : Child(component.transform, field.Name);
 			if (type == typeof(GameObject))
 			{
 				field.SetValue(component, go);

@@ -94,9 +94,7 @@ public class GUIPopUp : MonoBehaviour {
 		if (blackRenderer == null){
 			blackRenderer = blocker.AddComponent<Renderer>();
 		}
-		if (blackRenderer != null && blackRenderer.material != null){
-			blackRenderer.material.color = new Color(0f, 0f, 0f, 0.6f);
-		}
+		blackRenderer.material.color = new Color(0f, 0f, 0f, 0.6f);
 	}
 
 	/// <summary>

@@ -127,13 +127,12 @@ namespace UnityEngine
 		}
 
 		// Calls the method (any visibility) on every MonoBehaviour of this object and its active children.
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
 			MonoBehaviour[] targets = GetComponentsInChildren<MonoBehaviour>();
 			bool received = false;
 			foreach (MonoBehaviour b in targets)
-				if (!b.m_Destroyed && World.SendMessage(b, methodName, parameter)) received = true;
+				if (!b.m_Destroyed && World.Call(b, methodName)) received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}

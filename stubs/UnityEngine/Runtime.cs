@@ -112,14 +112,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		// SendMessage-style call: no parameter, or one parameter taking the value.
-		internal static bool SendMessage(MonoBehaviour b, string name, object parameter)
-		{
-			if (FindMessage(b.GetType(), name, 0) != null) return Call(b, name);
-			if (FindMessage(b.GetType(), name, 1) != null) return Call(b, name, parameter);
-			return false;
-		}
-
 		internal static void LogException(Exception e)
 		{
 			StringBuilder trace = new StringBuilder();

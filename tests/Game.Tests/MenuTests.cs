@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,28 +12,6 @@ public class MenuTests
 	static float Z(GUIPopUp popup)
 	{
 		return popup.transform.localPosition.z;
-	}
-
-	/// <summary>Starts the game again on the save the last one left, as the example does with its prefs file.</summary>
-	public static void Relaunch()
-	{
-		string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
-		try
-		{
-			Host.PrefsFile = file;
-			PlayerPrefs.Save();
-			Host.Reset();
-			Services.Reset();
-			Host.PrefsFile = file;
-			Host.PrefsFile = null;
-		}
-		finally
-		{
-			File.Delete(file);
-		}
-		UnityEngine.Random.seed = 7;
-		Scene.Build();
-		Host.Step(Program.FrameStep);
 	}
 
 	[Fact]
@@ -53,7 +29,7 @@ public class MenuTests
 
 		Gamelogic.Me.saveData.BestDistance = 123.9f;
 		Gamelogic.Me.saveData.SaveUpgrade(Upgrade.Type.Jetpack, 2);
-		Relaunch();
+		World.Relaunch();
 
 		Assert.True(Menu().btn_longestjump.gameObject.activeSelf);
 		Assert.Equal("123", Menu().lbl_longestjump.PlainText);
@@ -77,7 +53,7 @@ public class MenuTests
 		Assert.True(Menu().btn_voice_off.gameObject.activeSelf);
 		Assert.Null(SoundManager.Instance.Play(SoundManager.SoundClips.balljump, 1));
 
-		Relaunch();
+		World.Relaunch();
 		Assert.True(GameObject.Find("BGMusic").audio.mute);
 		Assert.True(Menu().btn_music_off.gameObject.activeSelf);
 
@@ -101,7 +77,7 @@ public class MenuTests
 		save.IsMusicEnabled = false;
 		Assert.True(Gamelogic.Me.DoUpgrade(Upgrade.Type.ThrowPower));
 		PlayerPrefs.SetInt("FS_tutorial_showed_basic", 1);
-		Relaunch();
+		World.Relaunch();
 		Assert.True(Menu().btn_longestjump.gameObject.activeSelf);
 
 		World.Tap("btn_resetprogress");

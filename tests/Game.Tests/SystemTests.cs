@@ -48,7 +48,7 @@ public class SystemTests
 		Assert.Equal(0, PlayerPrefs.GetInt("Swarm"));
 
 		SwarmLoginManager.RaiseLoginStatus(3);
-		MenuTests.Relaunch();
+		World.Relaunch();
 		Assert.True(Swarm.isInitialized());
 	}
 
@@ -77,7 +77,7 @@ public class SystemTests
 		float paused = PlayerPrefs.GetFloat("AllTimer");
 		Assert.InRange(paused, 60.9f, 61.3f);
 
-		MenuTests.Relaunch();
+		World.Relaunch();
 		World.Wait(1);
 		Host.SendApplicationPause(true);
 		Assert.InRange(PlayerPrefs.GetFloat("AllTimer"), paused + 0.9f, paused + 1.2f);

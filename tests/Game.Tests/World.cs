@@ -11,6 +11,31 @@ public static class World
 	{
 		Host.Reset();
 		Services.Reset();
+		Launch();
+	}
+
+	/// <summary>Starts the game again on the save the last one left, as the example does with its prefs file.</summary>
+	public static void Relaunch()
+	{
+		string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".prefs");
+		try
+		{
+			Host.PrefsFile = file;
+			PlayerPrefs.Save();
+			Host.Reset();
+			Services.Reset();
+			Host.PrefsFile = file;
+			Host.PrefsFile = null;
+		}
+		finally
+		{
+			System.IO.File.Delete(file);
+		}
+		Launch();
+	}
+
+	static void Launch()
+	{
 		Random.seed = 7;
 		Scene.Build();
 		Host.Step(Program.FrameStep);
