@@ -56,12 +56,22 @@ public static class Scene
 		logic.themePrefabs = new List<IngameTheme> { ThemePrefab(IngameTheme.eIngameThemeType.sea), ThemePrefab(IngameTheme.eIngameThemeType.mountain) };
 	}
 
-	/// <summary>A blank one-bone skeleton with a short animation for every state the code plays.</summary>
+	/// <summary>
+	/// A blank one-bone skeleton with a short animation for every state the code plays, and one atlas
+	/// (a blank texture) of four frames of different sizes: each state shows one of them on the bone.
+	/// </summary>
 	static void BuildLoadedData()
 	{
 		XMLHolder data = new GameObject("LoadedData").AddComponent<XMLHolder>();
 		data.skeletonData = new SkeletonData();
 		data.skeletonData.bones.Add(new BoneFixData(1, "body", 0));
+		TextureAtlas atlas = new TextureAtlas();
+		atlas.id = 1;
+		atlas.filename = "froggy";
+		atlas.uvs = new ListedDictionary8();
+		for (int i = 0; i < 4; i++)
+			atlas.uvs.Add("frog_" + i, new Rect(i * 0.25f, 0, 0.25f, 0.25f * (i + 1)));
+		data.atlases.Add(atlas.id, atlas);
 		int id = 0;
 		foreach (string state in pierStates)
 			AddState(data, state, ++id, false);
@@ -80,6 +90,13 @@ public static class Scene
 		state.Name = name;
 		state.Animations = new List<string> { name };
 		data.dataStates.Add(name, state);
+		SpriteData sprite = new SpriteData();
+		sprite.Id = id;
+		sprite.Name = name;
+		sprite.atlasId = 1;
+		sprite.frames.Add("frog_" + id % 4);
+		data.spriteDatas.Add(id, sprite);
+		data.triads.Add(new FroggyObjectTriad(1, id, id));
 	}
 
 	static Frog FrogPrefab()
@@ -136,6 +153,10 @@ public static class Scene
 		Pool(theme.FlyingIngameObjectList, theme.Layer_InAir, "bird", 2, IngameObject.Type.bird, 50);
 		Pool(theme.OnWaterHelperIngameObjectList_bubbles, theme.Layer_Foreground, "bubble", 3, IngameObject.Type.bubble, 60);
 		Pool(theme.OnWaterHelperIngameObjectList_mines, theme.Layer_Foreground, "mine", 3, IngameObject.Type.akna, 60);
+		foreach (IngameObject.Type helper in new[] { IngameObject.Type.beachball, IngameObject.Type.barrel })
+			Pool(theme.OnWaterHelperIngameObjectList_others, theme.Layer_Foreground, helper.ToString(), 2, helper, 60);
+		foreach (IngameObject.Type enemy in new[] { IngameObject.Type.waterlily, IngameObject.Type.faronk, IngameObject.Type.bouy, IngameObject.Type.chicken, IngameObject.Type.yacht })
+			Pool(theme.OnWaterEnemyIngameObjectList, theme.Layer_Foreground, enemy.ToString(), 2, enemy, 60);
 		Pool(theme.MysteryBoxList, theme.Layer_InAir, "mystery_box", 2, IngameObject.Type.mystery_box, 60);
 		Pool(theme.PowerupList, theme.Layer_InAir, "magnet", 2, IngameObject.Type.magnet, 60);
 		Pool(theme.LavaStoneList, theme.Layer_InAir, "lava_stone", 5, IngameObject.Type.lava_stone, 50);
@@ -153,6 +174,9 @@ public static class Scene
 		for (int i = 0; i < count; i++)
 		{
 			GameObject go = Child(layer, name);
+			// What floats on the foreground rides the water line, where the frog bounces and surfs.
+			if (layer.name == "Foreground")
+				go.transform.localPosition = new Vector3(0, 230, 0);
 			Blank(go.AddComponent<PackedSprite>());
 			if (type != null)
 			{
@@ -170,6 +194,8 @@ public static class Scene
 		foreach (UIButton sound in new[] { menu.btn_music_on, menu.btn_music_off, menu.btn_voice_on, menu.btn_voice_off })
 			sound.gameObject.AddComponent<FakeAnimation3D>();
 		Child(Child(menu.transform, "bgrs").transform, "froggy").AddComponent<Animation>();
+		// SetLabels hides the button alone: the label is its child.
+		menu.lbl_longestjump.transform.parent = menu.btn_longestjump.transform;
 		return menu;
 	}
 

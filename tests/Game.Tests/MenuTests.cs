@@ -92,6 +92,7 @@ public class MenuTests
 		Assert.Equal(2, PlayerPrefs.GetInt("FS_userparam_gc_maximus"));
 		Assert.Equal(1, PlayerPrefs.GetInt("FS_userparam_isPaidUser"));
 		Assert.False(Menu().btn_longestjump.gameObject.activeSelf);
+		Assert.False(Menu().lbl_longestjump.gameObject.activeInHierarchy);
 		Assert.True(Menu().btn_music_on.gameObject.activeSelf);
 		Assert.False(GameObject.Find("BGMusic").audio.mute);
 	}

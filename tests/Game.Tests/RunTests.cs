@@ -176,6 +176,34 @@ public class RunTests
 		Assert.Equal(GameMode.State.Surf, Mode.state);
 		Assert.True(Frog.GetDistance() > distance + 30);
 		Assert.False(Mode.hud.btn_surf.gameObject.activeSelf);
+		// An obstacle on the water ends the surf (well before the theme change at 1970 would).
+		Assert.True(Until(() => Mode.state != GameMode.State.Surf));
+		Assert.Equal(GameMode.State.Fly, Mode.state);
+		Assert.True(Frog.GetDistance() < 1970);
+		Assert.Contains(Theme.OnWaterEnemyIngameObjectList, enemy => enemy.isVisible);
+	}
+
+	static GameObject Floating(IngameObject.Type type)
+	{
+		return Theme.OnWaterHelperIngameObjectList_others.Concat(Theme.OnWaterEnemyIngameObjectList)
+			.First(o => o.GetComponent<IngameObject>().type == type).gameObject;
+	}
+
+	[Fact]
+	public void InFlightABeachballSpeedsTheFrogUpAndAnObstacleSlowsIt()
+	{
+		Veteran();
+		Throw();
+		float speed = Frog.GetSpeed();
+		Frog.HandleObjectCollide(Floating(IngameObject.Type.beachball));
+		World.Wait(0.01f);
+		Assert.True(Frog.GetSpeed() > speed * 1.1f);
+		Assert.Equal(1, PlayerPrefs.GetInt("FS_userparam_gc_jump_on_ball"));
+		speed = Frog.GetSpeed();
+		Frog.HandleObjectCollide(Floating(IngameObject.Type.yacht));
+		World.Wait(0.01f);
+		Assert.True(Frog.GetSpeed() < speed * 0.9f);
+		Assert.Equal(GameMode.State.Fly, Mode.state);
 	}
 
 	[Fact]
@@ -282,6 +310,21 @@ public class RunTests
 		string[] lines = log.Split('\n').Select(l => l.Trim()).ToArray();
 		foreach (string idle in new[] { "idle_alap", "idle1", "idle2", "idle_3_integetes", "Ing_integetes", "idle4", "torna2", "torna3" })
 			Assert.Contains("Change DataState - " + idle, lines);
+	}
+
+	[Fact]
+	public void AStateChangeShowsThePlaneOfThatStateWithItsFrameFromTheAtlas()
+	{
+		Assert.Contains("Load Atlas: 1", World.Logged(World.Start));
+		Froggy froggy = Frog.visual_skeletal;
+		froggy.ChangeDataState("idle1");
+		SpritePlaneScript plane = Assert.Single(froggy.GetComponentsInChildren<SpritePlaneScript>());
+		PackedSprite sprite = plane.GetComponent<PackedSprite>();
+		Assert.Equal("frog_2", plane.GetSprite().GetCurrentFrame());
+		Assert.Equal(new Vector2(16, 48), new Vector2(sprite.width, sprite.height));
+		froggy.ChangeDataState("surf");
+		Assert.Equal("frog_3", plane.GetSprite().GetCurrentFrame());
+		Assert.Equal(new Vector2(16, 64), new Vector2(sprite.width, sprite.height));
 	}
 
 	[Fact]
