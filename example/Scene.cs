@@ -11,6 +11,8 @@ public static class Scene
 	// The frog's data states (shared/REFERENCE.md J28); pier idles play once, the rest loop.
 	static readonly string[] pierStates = { "idle_alap", "idle1", "idle2", "idle_3_integetes", "Ing_integetes", "idle4", "torna2", "torna3" };
 	static readonly string[] otherStates = { "wingsuit", "surf kezdes", "surf", "Ing_uszas", "Ing_superman", "Ing_superman_2", "indulas" };
+	// The water line's height above the foreground layer.
+	const float WaterLine = 230;
 
 	/// <summary>Builds the scene objects in the order Unity would wake them; the next frame starts the game.</summary>
 	public static void Build()
@@ -119,9 +121,9 @@ public static class Scene
 		theme.Layer_Background = Child(theme.transform, "Background").transform;
 		theme.Layer_Foreground = Child(theme.transform, "Foreground").transform;
 		theme.Layer_InAir = Child(theme.transform, "InAir").transform;
-		// The surface the frog meets (water, or lava on the mountain theme): its top lies 40 below the water line at 230 above the foreground, deep enough for the first jumps' tap hand (Frog.cs:634).
+		// The surface the frog meets (water, or lava on the mountain theme): its top lies 40 below the water line, deep enough for the first jumps' tap hand (Frog.cs:634).
 		GameObject surface = Child(theme.Layer_Foreground, "dynamic_water");
-		surface.transform.localPosition = new Vector3(0, 230, 0);
+		surface.transform.localPosition = new Vector3(0, WaterLine, 0);
 		theme.DynamicWater = surface.AddComponent<Water>();
 		theme.DynamicWater.themeType = type;
 		theme.DynamicWater.Tension = 0.025f;
@@ -176,7 +178,7 @@ public static class Scene
 			GameObject go = Child(layer, name);
 			// What floats on the foreground rides the water line, where the frog bounces and surfs.
 			if (layer.name == "Foreground")
-				go.transform.localPosition = new Vector3(0, 230, 0);
+				go.transform.localPosition = new Vector3(0, WaterLine, 0);
 			Blank(go.AddComponent<PackedSprite>());
 			if (type != null)
 			{
