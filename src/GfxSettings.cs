@@ -36,7 +36,7 @@ public class GfxSettings {
 	/// 853.
 	/// </summary>
 	public Vector2 ScreenSize(){
-		return new Vector2((int)((((float)Screen.height)/640) * Screen.width),640);
+		return new Vector2((int)((640f/Screen.height) * Screen.width),640);
 	}
 	
 	public int GetScreenWidth(){

@@ -73,7 +73,7 @@ public sealed class GoogleAnalyticsHelper
                         + "utmcmd" + extraConstant + "(none)" + UnityEngine.WWW.EscapeURL(";");
 
         string cookieZ = cookie1 + "."
-                              + epochTime + "2.2.2."
+                              + epochTime + ".2.2."
                               + enconded_string_first;
 
         // An empty page name falls back to the loaded scene name.
@@ -96,7 +96,7 @@ public sealed class GoogleAnalyticsHelper
         post.Add("utmdt", WWW.EscapeURL(page));
         post.Add("utmhid", cookie2.ToString());
         post.Add("utmr", "-");
-        post.Add("utmp", page);
+        post.Add("utmp", WWW.EscapeURL(page));
         post.Add("utmac", accountid);
         post.Add("utmcc", "__utma" + extraConstant + cookieNumbers + "__utmz" + extraConstant + cookieZ);
 
@@ -112,7 +112,7 @@ public sealed class GoogleAnalyticsHelper
             else {
                 __utme += ")";
             }
-            post.Add("utme", __utme);
+            post.Add("utme", WWW.EscapeURL(__utme));
             post.Add("utmt", "event");
         }
 
@@ -135,7 +135,7 @@ public sealed class GoogleAnalyticsHelper
     private long GetEpochTime()
     {
         DateTime dt = DateTime.Now;
-        DateTime epochStartDt = Convert.ToDateTime("1/1/1970 0:00:00 AM");
+        DateTime epochStartDt = new DateTime(1970, 1, 1);
         TimeSpan ts = dt.Subtract(epochStartDt);
 
         long epochTime = (((ts.Days * 24 + ts.Hours) * 60 + ts.Minutes) * 60 + ts.Seconds);  //second

@@ -513,9 +513,8 @@ public class HUD : MonoBehaviour
 						if(Mathf.Abs(Time.time - flickStartTime) <= 0.25f)
 						{
 							// The difference runs from the release point back to the start, so
-							// only y is flipped here; x keeps the start-minus-end sign before
-							// normalizing.
-							diff.y *= -1;
+							// both axes are flipped to give the direction of the swipe.
+							diff *= -1;
 							
 							Gamelogic.Instance.Froggy.OnFlick(diff.normalized);
 						}

@@ -31,10 +31,13 @@ public class HUDFPS : MonoBehaviour
     void Update()
     {
         timeleft -= Time.deltaTime;
-        // Averages per-frame rates over updateInterval; a zero deltaTime would divide by zero
-        // here.
-        accum += Time.timeScale / Time.deltaTime;
-        ++frames;
+        // Averages per-frame rates over updateInterval; paused frames (zero deltaTime) are left
+        // out.
+        if (Time.deltaTime > 0f)
+        {
+            accum += Time.timeScale / Time.deltaTime;
+            ++frames;
+        }
         if (timeleft <= 0.0f)
         {
             fps = accum / frames;
@@ -78,6 +81,7 @@ public class HUDFPS : MonoBehaviour
     void SaveTimers()
     {
         PlayerPrefs.SetFloat("AllTimer", allTimer);
+        PlayerPrefs.Save();
     }
 
     void OnGUI()

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Repeating timer polled by TimerManager. Timing reads Time.time, so it follows Time.timeScale.
+/// Repeating timer polled by TimerManager. Timing reads Time.time, so it follows Time.timeScale,
+/// or with realtime Time.realtimeSinceStartup, so it runs on while paused or in slow motion.
 /// Ids come from a static counter starting at 1 and are never reused.
 /// </summary>
 public class Timer
@@ -25,7 +26,7 @@ public class Timer
         this.duration = duration;
         this.realtime = realtime;
         // Timing starts at construction, not when the timer is added to TimerManager.
-        this.startTime = Time.time;
+        this.startTime = Now();
         this.OnTick = null;
     }
     public Timer(float duration, bool realtime, int maxticks, dOnTick OnTick)
@@ -33,7 +34,7 @@ public class Timer
         this.id = NEXT_ID++;
         this.duration = duration;
         this.realtime = realtime;
-        this.startTime = Time.time;
+        this.startTime = Now();
         this.maxTicks = maxticks;
         this.OnTick = OnTick;
     }
@@ -44,7 +45,7 @@ public class Timer
         {
             return false;
         }
-        float dt = Time.time;
+        float dt = Now();
         if (dt >= startTime + duration)
         {
             // Restarts from the current time, not from the due time, so lateness accumulates. With
@@ -57,7 +58,7 @@ public class Timer
     }
     public float GetRemainingTime()
     {
-        float dt = Time.time;
+        float dt = Now();
 
         if (dt >= startTime + duration)
         {
@@ -74,6 +75,10 @@ public class Timer
     public int ID()
     {
         return id;
+    }
+    private float Now()
+    {
+        return realtime ? Time.realtimeSinceStartup : Time.time;
     }
 }
 public class TimerManager : MonoBehaviour
@@ -92,20 +97,21 @@ public class TimerManager : MonoBehaviour
     //--------------------------------------------------
     private void Update()
     {
-        for (int i = 0; i < timers.Count; i++)
+        // Walks a copy, since an OnTick may add or remove timers; one removed in this frame does
+        // not tick.
+        List<Timer> ticking = new List<Timer>(timers);
+        for (int i = 0; i < ticking.Count; i++)
         {
-            if (timers[i].IsTick())
+            if (timers.Contains(ticking[i]) && ticking[i].IsTick())
             {
-                if (timers[i].OnTick != null)
+                if (ticking[i].OnTick != null)
                 {
-                    timers[i].OnTick();
+                    ticking[i].OnTick();
                 }
-                if (!timers[i].HasMoreTicks())
+                if (!ticking[i].HasMoreTicks())
                 {
-                    // Exhausted timers are removed right after their last tick; i-- keeps the next
-                    // timer from being skipped.
-                    timers.RemoveAt(i);
-                    i--;
+                    // Exhausted timers are removed right after their last tick.
+                    timers.Remove(ticking[i]);
                 }
             }
         }

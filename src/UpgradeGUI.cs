@@ -59,7 +59,7 @@ public class UpgradeGUI : GUIPopUp {
       if(needTuUpdateCameraScrollList >= 1) {
         needTuUpdateCameraScrollList = -1;
         if(scr_list != null) {
-          scr_list.ScrollToItem(scrollListPage, 1);
+          scr_list.ScrollToItem(scrollListPage * MAX_UPGRADECARD_COUNT, 1);
         }
       }
       needTuUpdateCameraScrollList += Time.deltaTime;
@@ -422,14 +422,14 @@ public class UpgradeGUI : GUIPopUp {
           if(val < 0) {
             if(scrollListPage < maxPageCount) {
               scrollListPage ++;
-              scr_list.ScrollToItem(scrollListPage, 1.5f);
+              scr_list.ScrollToItem(scrollListPage * MAX_UPGRADECARD_COUNT, 1.5f);
               pageMarkers.SetPage(scrollListPage);
               // Starts the one-second re-scroll timer checked in Update.
               needTuUpdateCameraScrollList = 0;
             }
           }else if(scrollListPage > 0) {
             scrollListPage --;
-            scr_list.ScrollToItem(scrollListPage, 1.5f);
+            scr_list.ScrollToItem(scrollListPage * MAX_UPGRADECARD_COUNT, 1.5f);
             pageMarkers.SetPage(scrollListPage);
             needTuUpdateCameraScrollList = 0;
           }

@@ -58,9 +58,22 @@ public class SystemTests
 		World.Start();
 		string requests = World.Logged(() => World.Tap("btn_moregames"));
 		Assert.Contains("WWW GET http://www.google-analytics.com/__utm.gif?", requests);
-		Assert.Contains("utmp=/PlayhavenMoreGames", requests);
+		Assert.Contains("utmp=%2fPlayhavenMoreGames", requests);
 		Assert.Contains("utme=5(Mainmenu*mainmenu_open_moregames)", requests);
 		Assert.Contains("utmac=" + Gamelogic.GA_ACCOUNTID, requests);
+
+		// A device whose culture reads dates otherwise still sends it.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("ar-SA");
+		try
+		{
+			requests = World.Logged(() => GoogleAnalyticsHelper.Instance.LogPage("/shop"));
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Contains("WWW GET http://www.google-analytics.com/__utm.gif?", requests);
 	}
 
 	[Fact]
@@ -117,6 +130,13 @@ public class SystemTests
 		World.Wait(3);
 		Assert.Equal(2, limited);
 		Assert.Equal(1, endless);
+
+		// A tick may remove its own timer; the next one still ticks in that frame.
+		bool removed = false;
+		id = TimerManager.Instance.AddTimer(new Timer(1f, false, 0, () => { TimerManager.Instance.RemTimer(id); removed = true; }));
+		TimerManager.Instance.AddTimer(new Timer(1f, false, 0, () => endless++));
+		Assert.True(RunTests.Until(() => removed));
+		Assert.Equal(2, endless);
 	}
 
 	[Fact]
