@@ -257,7 +257,8 @@ public static class Scene
 
 	/// <summary>
 	/// Gives every unset public component field a blank object named after the field: a child, or for a
-	/// prefab reference (a name with "prefab", or a card) a prefab of its own. Runtime sound handles stay unset.
+	/// prefab reference (a name with "prefab", or a card) a prefab of its own; an unset list an empty one.
+	/// Runtime sound handles stay unset.
 	/// </summary>
 	static void Fill(Component component, params string[] skip)
 	{
@@ -266,6 +267,9 @@ public static class Scene
 			if (Array.IndexOf(skip, field.Name) >= 0)
 				continue;
 			Type type = field.FieldType;
+			// Unity's serializer leaves no public list null.
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && field.GetValue(component) == null)
+				field.SetValue(component, Activator.CreateInstance(type));
 			bool isObject = type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && type != typeof(AudioSource));
 			if (!isObject || field.IsDefined(typeof(NonSerializedAttribute)) || type.IsAbstract || field.GetValue(component) as Object != null)
 				continue;

@@ -362,6 +362,7 @@ public class Frog : MonoBehaviour
 		
 		// basic tutorial management
 		UpdateBasicTutorial();
+		perfectMeter.Update();
 		
 		if (lastTapTime > 0)
 		{
@@ -482,7 +483,7 @@ public class Frog : MonoBehaviour
 			// turn by angle
 			float change_angle = SignedAngle(previous_velocity, velocity);
 			float velocity_angle = SignedAngle(velocity, Vector3.right);
-			transform.rotation = Quaternion.Euler(0, 0, velocity_angle + change_angle);
+			transform.rotation = Quaternion.Euler(0, 0, (velocity_angle + change_angle) * Mathf.Rad2Deg);
 			
 			airTime += Time.deltaTime;
 		
@@ -670,7 +671,10 @@ public class Frog : MonoBehaviour
 						Gamelogic.GameMode.hud.SetHandVisible(true);
 					}
 				}
-				isMutedBeforeSlowmo = GameObject.Find("BGMusic").audio.mute;
+				// Saved only while no slow motion runs: one that started in this call and muted the
+				// music has saved it already, so the music is unmuted when it ends.
+				if (slowMoTime == 0)
+					isMutedBeforeSlowmo = GameObject.Find("BGMusic").audio.mute;
 			}
 		}
 		
@@ -696,7 +700,7 @@ public class Frog : MonoBehaviour
 		if (jumpAttempts > 10)
 			return;
 		
-		if (basicTutorialNeeded == 100 && velocity.sqrMagnitude > 500000)
+		if (basicTutorialNeeded >= 100 && velocity.sqrMagnitude > 500000)
 		{
 			basicTutorialNeeded = 0;
 			isBasicTutorialOn = true;

@@ -56,10 +56,10 @@ public class IngameMovingObject : MonoBehaviour
         if (this.GetComponent<IngameObject>() != null)
         {
             colliderRadiusSqr = this.GetComponent<IngameObject>().colliderRadius;
+            colliderRadiusSqr += Mathf.Sqrt(Gamelogic.Instance.Froggy.GetColliderRadiusSqr());
+            // Stores the square of the summed radii, this one's and the player's, compared later
+            // against squared distance.
             colliderRadiusSqr *= colliderRadiusSqr;
-            // Stores the squared sum of neither radius: it is this radius squared plus the
-            // player's squared radius, compared later against squared distance.
-            colliderRadiusSqr += Gamelogic.Instance.Froggy.GetColliderRadiusSqr();
 
             colliderOffset = this.GetComponent<IngameObject>().colliderOffset;
         }
@@ -180,6 +180,7 @@ public class IngameMovingObject : MonoBehaviour
         isVisible = true;
         isCollisionHandled = false;
         isInMagnet = false;
+        ySpeed = Random.Range(ySpeedMin, ySpeedMax);
         
         float offsetFromEdge = screenWidth * 0.5f * (Camera.main.orthographicSize / (Screen.height * 0.5f));
         this.transform.position = new Vector3(Camera.main.transform.position.x + offsetFromEdge + width, y, this.transform.position.z);

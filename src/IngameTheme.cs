@@ -394,8 +394,7 @@ public class IngameTheme : GUIBar
 		if (froggyPos.x - lastMountainPos > 30000f)
 		{
 			lastMountainPos = froggyPos.x + UnityEngine.Random.Range(-5000f, 5000);
-			// Unlike the other spawns, this result and the lava stone results below are used
-			// without a null check.
+			// Unlike the other spawns, this result is used without a null check.
 			GetRandomNotVisibleObject(MountainList).Create(LAYER_SPEED_MOUNTAIN);
 		}
 		
@@ -628,14 +627,18 @@ public class IngameTheme : GUIBar
 			if (froggyPos.x - this.lastLavaStonePos > 3500f - (distance % 2000f - 1500f) * 2f)
 			{
 				this.lastLavaStonePos = froggyPos.x + UnityEngine.Random.Range(-500, 500);
-				GetRandomNotVisibleObject(LavaStoneList).CreateLavaStone(froggyPos, froggyPosChange, LAYER_SPEED_LAVASTONE);
+				IngameMovingObject stone = GetRandomNotVisibleObject(LavaStoneList);
+				if (stone != null)
+					stone.CreateLavaStone(froggyPos, froggyPosChange, LAYER_SPEED_LAVASTONE);
 			}
 		}
 		
 		if (Type == eIngameThemeType.mountain && froggyPos.x - this.lastLavaStonePos > 10000f && Gamelogic.GameMode.state == GameMode.State.Fly)
 		{
 			this.lastLavaStonePos = froggyPos.x + UnityEngine.Random.Range(-1000, 1000);
-			GetRandomNotVisibleObject(LavaStoneList).CreateLavaStone(froggyPos, froggyPosChange, LAYER_SPEED_LAVASTONE);
+			IngameMovingObject stone = GetRandomNotVisibleObject(LavaStoneList);
+			if (stone != null)
+				stone.CreateLavaStone(froggyPos, froggyPosChange, LAYER_SPEED_LAVASTONE);
 		}
 
 		// The marker appears 8 units before the record is reached, so it can scroll into view

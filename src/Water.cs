@@ -128,8 +128,9 @@ public class Water : MonoBehaviour
 		float mult = Time.timeSinceLevelLoad * 0.005f;
 		
 		
-		nVertices = 0;
-		// Each quad joins column c-1 to column c, so the loop starts at 1.
+		// Each quad joins column c-1 to column c, so the loop starts at 1; quad c takes vertices
+		// c*4 to c*4+3, as its triangles and UVs do, and the slots of quad 0 stay unused.
+		nVertices = 4;
 		for (int c = 1; c < ColumnCount; c++)
 		{
 			

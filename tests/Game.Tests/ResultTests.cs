@@ -65,7 +65,7 @@ public class ResultTests
 		Gamelogic.Me.saveData.GameCenter_OpenMysterBox = 18;
 		RunTests.Throw();
 		// This seed's boxes hold 50 coins, extra throwing power and double stars.
-		UnityEngine.Random.seed = 54;
+		UnityEngine.Random.seed = 458;
 		Collect(3);
 		Open("+50");
 		Open("Extra throwing power next time");
@@ -85,7 +85,7 @@ public class ResultTests
 		RunTests.Veteran();
 		RunTests.Throw();
 		// This seed's box holds a second chance.
-		UnityEngine.Random.seed = 8;
+		UnityEngine.Random.seed = 2;
 		Collect(1);
 		Open("Second Chance!");
 		Assert.True(RunTests.Until(() => Mode.state == GameMode.State.Fly));

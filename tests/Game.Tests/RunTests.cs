@@ -106,7 +106,7 @@ public class RunTests
 	[Fact]
 	public void TheFrogBouncesOnTheWaterTapsAreGradedAndTheCameraFollows()
 	{
-		Veteran();
+		Veteran(Upgrade.Type.SlamMeter);
 		Throw();
 		Assert.True(Until(() => Grade() != null));
 		Assert.Equal("ps_bad(Clone)", Grade());
@@ -117,6 +117,11 @@ public class RunTests
 		Assert.Equal(GameMode.State.Fly, Mode.state);
 		Assert.Equal("ps_perfect(Clone)", Grade());
 		Assert.InRange(Camera.main.transform.position.x - Frog.transform.position.x, 0, GfxSettings.Instance().GetScreenWidth());
+		// With the slam meter bought, the good tap fills it, and it drains again.
+		float slam = Mode.hud.pb_slam.Value;
+		Assert.True(slam > 0);
+		World.Wait(1);
+		Assert.InRange(Mode.hud.pb_slam.Value, 0.001f, slam - 0.01f);
 	}
 
 	[Fact]
@@ -140,6 +145,43 @@ public class RunTests
 		World.Wait(0.4f);
 		Assert.Equal(GameMode.State.Fly, Mode.state);
 		Assert.False(Frog.magnet.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AnObjectIsHitWhereTheRadiiMeetAndStartsAfreshWhenSpawnedAgain()
+	{
+		Veteran();
+		Throw();
+		// A star (radius 40) 100 from the frog (radius about 70.7) is hit.
+		Time.timeScale = 0;
+		IngameMovingObject star = Theme.StarList.First(s => !s.isVisible);
+		star.Create(0f);
+		star.transform.position = Frog.transform.position + new Vector3(100, 0, 0);
+		int stars = Mode.starsCollected;
+		World.Wait(0.01f);
+		Assert.Equal(stars + 1, Mode.starsCollected);
+		Time.timeScale = 1;
+
+		// A falling object spawned again falls from rest, as it did the first time.
+		IngameMovingObject cloud = Theme.CloudList[0];
+		cloud.isAffectedByGravity = true;
+		Func<float> fall = () => { float y = cloud.transform.position.y; World.Wait(0.01f); return cloud.transform.position.y - y; };
+		cloud.Create(0.1f, 0f, 1000f);
+		Assert.Equal(0f, fall());
+		World.Wait(1);
+		Assert.True(fall() < 0);
+		cloud.Create(0.1f, 0f, 1000f);
+		Assert.Equal(0f, fall());
+	}
+
+	[Fact]
+	public void WithNoLavaStoneFreeTheSeaFliesOnToItsEnd()
+	{
+		Veteran();
+		Throw();
+		Theme.LavaStoneList.Clear();
+		string log = World.Logged(() => Assert.True(FlyOnMines(() => Frog.GetDistance() > 1600)));
+		Assert.DoesNotContain("Exception", log);
 	}
 
 	[Fact]
