@@ -9,7 +9,7 @@ public class FroggyAtlas
 {
     public Material material;
 
-    private Dictionary<string, Rect> uvs;
+    private Dictionary<string, Rect> uvs = new Dictionary<string, Rect>();
 
     public bool Init()
     {

@@ -21,11 +21,11 @@ public class FroggyObjectTriad
     public override bool Equals(object obj)
     {
         FroggyObjectTriad o = obj as FroggyObjectTriad;
-        return BoneId == o.BoneId && StateId == o.StateId;
+        return o != null && BoneId == o.BoneId && StateId == o.StateId;
     }
 
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        return BoneId * 31 + StateId;
     }
 }

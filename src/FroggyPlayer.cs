@@ -159,7 +159,7 @@ public class FroggyPlayer : MonoBehaviour
                 if (triad == null)
                     Debug.LogError("Triad is null");
 				SpritePlaneScript plane = GetPlaneByBoneID(triad.BoneId);
-				Skeleton.Bone bone = skeleton.GetBone(plane.boneId);
+				Skeleton.Bone bone = skeleton.GetBone(triad.BoneId);
 				if (plane != null)
 				{
 					plane.gameObject.active = true;
@@ -167,9 +167,9 @@ public class FroggyPlayer : MonoBehaviour
 					Tg_Sprite sprite = plane.GetSprite();
 					if (sprite == null || sprite.spriteData.Id != triad.SpriteId)
 						plane.SetSprite(new Tg_Sprite(triad.SpriteId, isFlipped));
+					else
+						plane.GetSprite().SetFlipped(isFlipped);
 				}
-                else
-                    plane.GetSprite().SetFlipped(isFlipped);
 				
 			}
 		}

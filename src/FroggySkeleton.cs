@@ -153,7 +153,7 @@ public class FroggySkeleton : MonoBehaviour
 			if (triad.StateId == dataState.Id)
 			{
 				BoneSprite bsprite = GetBoneSpriteByBoneID(triad.BoneId);
-				Skeleton.Bone bone = skeleton.GetBone(bsprite.boneID);
+				Skeleton.Bone bone = skeleton.GetBone(triad.BoneId);
 				if (bsprite != null)
 				{
 					bsprite.gameObject.active = true;

@@ -19,11 +19,11 @@ public class SkeletonTriad
     public override bool Equals(object obj)
     {
         SkeletonTriad o = obj as SkeletonTriad;
-        return BoneId == o.BoneId && StateId == o.StateId;
+        return o != null && BoneId == o.BoneId && StateId == o.StateId;
     }
 
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        return BoneId * 31 + StateId;
     }
 }

@@ -41,7 +41,9 @@ public class SpritePlaneScript : MonoBehaviour {
 			this.sprite.Update();
 			if (this.sprite.HasChanged() || forced)
 			{
-				Vector2[] uvUnit = TextureAtlas.atlases.Get(this.sprite.spriteData.atlasId).GetUV(this.sprite.GetCurrentFrame());
+				// An atlas that is not registered gives no UVs, as a missing frame does.
+				TextureAtlas atlas = TextureAtlas.atlases.Get(this.sprite.spriteData.atlasId);
+				Vector2[] uvUnit = atlas != null ? atlas.GetUV(this.sprite.GetCurrentFrame()) : null;
 				if (this.spriteComponent != null && uvUnit != null)
 				{
 					// The UV rect comes from the bottom-left and top-right corners.
@@ -50,7 +52,7 @@ public class SpritePlaneScript : MonoBehaviour {
 				base.transform.localScale = new Vector3((!SpritePlaneScript.isFlipped) ? -1f : 1f, 1f, 1f);
 				if (this.spriteComponent != null)
 				{
-					Vector2[] uv = TextureAtlas.atlases.Get(this.sprite.spriteData.atlasId).GetUV(this.sprite.GetCurrentFrame());
+					Vector2[] uv = uvUnit;
 
                     if(uv == null)
                     {

@@ -370,6 +370,35 @@ public class RunTests
 	}
 
 	[Fact]
+	public void MissingAtlasesAndBoneSpritesAreSkippedAndEqualTriadsAreOneKey()
+	{
+		World.Start();
+		Assert.Single(new System.Collections.Generic.HashSet<FroggyObjectTriad> { new FroggyObjectTriad(1, 2, 3), new FroggyObjectTriad(1, 2, 4) });
+		Assert.Single(new System.Collections.Generic.HashSet<SkeletonTriad> { new SkeletonTriad(1, 2, 3), new SkeletonTriad(1, 2, 4) });
+		FroggyAtlas atlas = new FroggyAtlas();
+		atlas.Init();
+		Assert.Null(atlas.GetUV("frog_0"));
+
+		// A sprite of an atlas that is not loaded shows no frame and says so.
+		SpriteData data = new SpriteData();
+		data.Id = 99;
+		data.atlasId = 9;
+		data.frames.Add("frog_0");
+		SpriteData.spriteDatas.Add(data.Id, data);
+		Frog.visual_skeletal.ChangeDataState("idle1");
+		SpritePlaneScript plane = Frog.visual_skeletal.GetComponentsInChildren<SpritePlaneScript>()[0];
+		Assert.Contains("Missing sprite from atlas: frog_0 AtlasId: 9", World.Logged(() => plane.SetSprite(new Tg_Sprite(data.Id, false))));
+
+		// A skeleton's triad whose bone has no sprite is passed over.
+		FroggySkeleton skeleton = new GameObject("skeleton").AddComponent<FroggySkeleton>();
+		skeleton.dataState = new SkeletonDataState();
+		skeleton.dataState.Id = 1;
+		skeleton.Triads.Add(new SkeletonTriad(5, 1, 1));
+		skeleton.Init();
+		Assert.Null(skeleton.GetBoneSpriteByBoneID(5));
+	}
+
+	[Fact]
 	public void ASplashMakesWavesThatSpreadAlongTheWater()
 	{
 		World.Start();
