@@ -89,6 +89,7 @@ public class TimerManager : MonoBehaviour
     #endregion
     //==================================================
     private List<Timer> timers = new List<Timer>();
+    private List<Timer> ticking = new List<Timer>();
     //==================================================
     private void Awake()
     {
@@ -99,7 +100,8 @@ public class TimerManager : MonoBehaviour
     {
         // Walks a copy, since an OnTick may add or remove timers; one removed in this frame does
         // not tick.
-        List<Timer> ticking = new List<Timer>(timers);
+        ticking.Clear();
+        ticking.AddRange(timers);
         for (int i = 0; i < ticking.Count; i++)
         {
             if (timers.Contains(ticking[i]) && ticking[i].IsTick())
