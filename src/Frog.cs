@@ -1368,40 +1368,34 @@ public class Frog : MonoBehaviour
 		case eFrogSoundType.big_fly:
 			if (chance)
 			{
-				SoundManager.SoundClips sound_type = big_fly_sound_clips[Random.Range(0, big_fly_sound_clips.Count)];
-				actualFrogSound = SoundManager.Instance.Play(sound_type, 1);
+				actualFrogSound = SoundManager.Instance.Play(big_fly_sound_clips[Random.Range(0, big_fly_sound_clips.Count)], 1);
 				played = true;
 			}
 			break;
 		case eFrogSoundType.before_throw:
-			SoundManager.SoundClips sound_type2 = before_throw_sound_clips[Random.Range(0, before_throw_sound_clips.Count)];
-			actualFrogSound = SoundManager.Instance.Play(sound_type2, 1);
+			actualFrogSound = SoundManager.Instance.Play(before_throw_sound_clips[Random.Range(0, before_throw_sound_clips.Count)], 1);
 			played = true;
 			break;
 		case eFrogSoundType.after_throw:
-			SoundManager.SoundClips sound_type3 = after_throw_sound_clips[Random.Range(0, after_throw_sound_clips.Count)];
-			actualFrogSound = SoundManager.Instance.Play(sound_type3, 1);
+			actualFrogSound = SoundManager.Instance.Play(after_throw_sound_clips[Random.Range(0, after_throw_sound_clips.Count)], 1);
 			played = true;
 			break;
 		case eFrogSoundType.splash:
 			if (chance)
 			{
-				SoundManager.SoundClips sound_type4 = splash_sound_clips[Random.Range(0, splash_sound_clips.Count)];
-				actualFrogSound = SoundManager.Instance.Play(sound_type4, 1);
+				actualFrogSound = SoundManager.Instance.Play(splash_sound_clips[Random.Range(0, splash_sound_clips.Count)], 1);
 				played = true;
 			}
 			break;
 		case eFrogSoundType.perfect_jump:
 			if (chance)
 			{
-				SoundManager.SoundClips sound_type5 = perfect_jump_sound_clips[Random.Range(0, perfect_jump_sound_clips.Count)];
-				actualFrogSound = SoundManager.Instance.Play(sound_type5, 1);
+				actualFrogSound = SoundManager.Instance.Play(perfect_jump_sound_clips[Random.Range(0, perfect_jump_sound_clips.Count)], 1);
 				played = true;
 			}
 			break;
 		case eFrogSoundType.fall_into_water:
-			SoundManager.SoundClips sound_type6 = fall_into_water_sound_clips[Random.Range(0, fall_into_water_sound_clips.Count)];
-			actualFrogSound = SoundManager.Instance.Play(sound_type6, 1);
+			actualFrogSound = SoundManager.Instance.Play(fall_into_water_sound_clips[Random.Range(0, fall_into_water_sound_clips.Count)], 1);
 			played = true;
 			break;
 		}
