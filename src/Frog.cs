@@ -869,18 +869,18 @@ public class Frog : MonoBehaviour
 		if (Gamelogic.GameMode.state == GameMode.State.Sink)
 			return;
 		
-		IngameObject.Type objData = obj.GetComponent<IngameObject>().type;
+		IngameObject.Type objType = obj.GetComponent<IngameObject>().type;
 		
 		obj.GetComponent<IngameObject>().PlayParticle();
 
-		if (!isMagnetInUse () || objData != IngameObject.Type.star) {
+		if (!isMagnetInUse () || objType != IngameObject.Type.star) {
 			alreadyCollidedThisFrame = true;
 		}
 
 		switch (Gamelogic.GameMode.state)
 		{
 		case GameMode.State.Fly:
-			switch (objData)
+			switch (objType)
 			{
 			case IngameObject.Type.water:
 			case IngameObject.Type.lava:
@@ -897,7 +897,7 @@ public class Frog : MonoBehaviour
 			}
 			break;
 		case GameMode.State.Wingsuit:
-			switch (objData)
+			switch (objType)
 			{
 			case IngameObject.Type.water:
 			case IngameObject.Type.lava:
@@ -916,7 +916,7 @@ public class Frog : MonoBehaviour
 			}
 			break;
 		case GameMode.State.Surf:
-			switch (objData)
+			switch (objType)
 			{
 			case IngameObject.Type.waterlily:
 			case IngameObject.Type.beachball:
@@ -930,7 +930,7 @@ public class Frog : MonoBehaviour
 				
 				bool niceBirdBurst = transform.position.y > obj.transform.position.y && Mathf.Abs(transform.position.x - obj.transform.position.x) < 50;
 				
-				if (objData != IngameObject.Type.bird || !niceBirdBurst)
+				if (objType != IngameObject.Type.bird || !niceBirdBurst)
 				{
 					EndSurf();
 				}
@@ -941,7 +941,7 @@ public class Frog : MonoBehaviour
 
 		if (Gamelogic.GameMode.state == GameMode.State.Fly)
 		{
-			switch (objData)
+			switch (objType)
 			{
 			case IngameObject.Type.water:
 			case IngameObject.Type.lava:
@@ -964,7 +964,7 @@ public class Frog : MonoBehaviour
 			}
 		}
 
-		switch (objData)
+		switch (objType)
 		{
 		case IngameObject.Type.water:
 			switch (Gamelogic.GameMode.state)
@@ -1108,7 +1108,7 @@ public class Frog : MonoBehaviour
 			break;
 		case IngameObject.Type.barrel:
 		case IngameObject.Type.akna:
-			if (objData == IngameObject.Type.barrel)
+			if (objType == IngameObject.Type.barrel)
 			{
 				jetpackUseTime = Mathf.Max(jetpackUseTime - 0.2f, 0);
 			}
@@ -1193,11 +1193,11 @@ public class Frog : MonoBehaviour
 				}
 			}
 			
-			int objects = 100;
+			int birdKills = 100;
 			if (PlayerPrefs.GetInt("100birds", 0) == 0)
 			{
 				Gamelogic.Me.saveData.GameCenter_KillBirds++;
-				if (Gamelogic.Me.saveData.GameCenter_KillBirds >= objects)
+				if (Gamelogic.Me.saveData.GameCenter_KillBirds >= birdKills)
 				{
 #if !(UNITY_ANDROID || UNITY_BB || UNITY_BLACKBERRY)
 					HeyzapLib.unlockAchievement("hY9");
@@ -1406,8 +1406,8 @@ public class Frog : MonoBehaviour
 
 	private class PerfectMeter
 	{
-		private float m;
-		private int e;
+		private float fill;
+		private int count;
 
 		public PerfectMeter ()
 		{
@@ -1418,43 +1418,43 @@ public class Frog : MonoBehaviour
 			float v = Gamelogic.Me.upgrades [Upgrade.Type.SlamMeter].Value;
 			if (v != 0)
 			{
-				m = Mathf.Max (m - Time.deltaTime * 3f * (1f / v), 0f);
+				fill = Mathf.Max (fill - Time.deltaTime * 3f * (1f / v), 0f);
 			}
 			else
 			{
-				m = Mathf.Max (m - Time.deltaTime * 3f, 0f);
+				fill = Mathf.Max (fill - Time.deltaTime * 3f, 0f);
 			}
 			if (Gamelogic.GameMode != null && Gamelogic.GameMode.hud != null)
-				Gamelogic.GameMode.hud.UpdatePerfectMeter (m / 100f, e);
+				Gamelogic.GameMode.hud.UpdatePerfectMeter (fill / 100f, count);
 		}
 
 		public void Add(float v)
 		{
-			m += v;
-			if (m >= 100)
+			fill += v;
+			if (fill >= 100)
 			{
-				m = 0;
-				e ++;
+				fill = 0;
+				count ++;
 			}
-			if (m < 0)
+			if (fill < 0)
 			{
-				m = 0;
+				fill = 0;
 			}
 		}
 
 		public void Reset()
 		{
-			m = 0;
+			fill = 0;
 		}
 
 		public int Count()
 		{
-			return e;
+			return count;
 		}
 
 		public void Use()
 		{
-			e = Mathf.Max (e - 1, 0);
+			count = Mathf.Max (count - 1, 0);
 		}
 	}
 	
