@@ -528,7 +528,7 @@ public class Frog : MonoBehaviour
 			surfTime += Time.deltaTime;
 			
 			// Handle theme change, stop surf, collision will handle giving it back afterwards
-			if (distance % 2000 > (2000 - 30))
+			if (distance % GameMode.CHANGE_THEME_DISTANCE > (GameMode.CHANGE_THEME_DISTANCE - 30))
 			{
 				giveBackSurfAfterThemeChange = true;
 				EndSurf();
