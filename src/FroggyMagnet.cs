@@ -8,8 +8,8 @@ public class FroggyMagnet : MonoBehaviour {
 			return;
 		
 		Vector3 pos = transform.position;
-		float dist = Mathf.Pow((pos.x - Gamelogic.Instance.Froggy.GetPosX()), 2) + Mathf.Pow((pos.y - Gamelogic.Instance.Froggy.GetPosY()), 2);
-		if (dist <= 100000) {
+		float distSqr = Mathf.Pow((pos.x - Gamelogic.Instance.Froggy.GetPosX()), 2) + Mathf.Pow((pos.y - Gamelogic.Instance.Froggy.GetPosY()), 2);
+		if (distSqr <= 100000) {
 			GetComponent<IngameMovingObject>().isInMagnet = true;
 			Gamelogic.GameMode.OnStarCollected();
 		}
