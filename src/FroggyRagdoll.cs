@@ -25,16 +25,16 @@ public class FroggyRagdoll : MonoBehaviour
 		}
 	}
 	
-	public void AddForce(float force, Vector3 pos, float rad, float r)
+	public void AddForce(float force, Vector3 pos, float radius, float upwardsModifier)
 	{
 		if(force > 500000)
 			force = 500000;
-		rigidbody.AddExplosionForce(force, pos, rad, r, ForceMode.Impulse);
+		rigidbody.AddExplosionForce(force, pos, radius, upwardsModifier, ForceMode.Impulse);
 		if(bodies != null)
 		{
 			foreach(Rigidbody body in bodies)
 			{
-				body.AddExplosionForce(force / 5.0f, pos, rad, r);
+				body.AddExplosionForce(force / 5.0f, pos, radius, upwardsModifier);
 			}
 		}
 	}
