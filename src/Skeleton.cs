@@ -54,10 +54,10 @@ public class Skeleton
         public BoneDynData GetBoneData(int boneId)
         {
             BoneDynData boneDynData = new BoneDynData();
-            int num = -1;
-            int num2 = -1;
-            int num3 = -1;
-            int num4 = -1;
+            int prevIndex = -1;
+            int nextIndex = -1;
+            int prevFrame = -1;
+            int nextFrame = -1;
             for (int i = 0; i < this.keyFrames.Count; i++)
             {
                 KeyFrameData keyFrameData = this.keyFrames[i];
@@ -65,58 +65,58 @@ public class Skeleton
                 {
                     // The scan stops once both sides are found, so keyframes are assumed sorted by
                     // frame.
-                    if (keyFrameData.frame <= this.frame && (num == -1 || num3 <= keyFrameData.frame))
+                    if (keyFrameData.frame <= this.frame && (prevIndex == -1 || prevFrame <= keyFrameData.frame))
                     {
-                        num = i;
-                        num3 = keyFrameData.frame;
+                        prevIndex = i;
+                        prevFrame = keyFrameData.frame;
                     }
-                    if (keyFrameData.frame >= this.frame && (num2 == -1 || num4 >= keyFrameData.frame))
+                    if (keyFrameData.frame >= this.frame && (nextIndex == -1 || nextFrame >= keyFrameData.frame))
                     {
-                        num2 = i;
-                        num4 = keyFrameData.frame;
+                        nextIndex = i;
+                        nextFrame = keyFrameData.frame;
                     }
-                    if (num != -1 && num2 != -1)
+                    if (prevIndex != -1 && nextIndex != -1)
                     {
                         break;
                     }
                 }
             }
-            KeyFrameData keyFrameData2 = (num != -1) ? this.keyFrames[num] : null;
-            KeyFrameData keyFrameData3 = (num2 != -1) ? this.keyFrames[num2] : null;
-            BoneDynData boneDynData2 = (keyFrameData2 != null) ? keyFrameData2.boneData.Get(boneId) : null;
-            BoneDynData boneDynData3 = (keyFrameData3 != null) ? keyFrameData3.boneData.Get(boneId) : null;
-            if (num != -1 && num2 != -1)
+            KeyFrameData prevKey = (prevIndex != -1) ? this.keyFrames[prevIndex] : null;
+            KeyFrameData nextKey = (nextIndex != -1) ? this.keyFrames[nextIndex] : null;
+            BoneDynData prevBoneData = (prevKey != null) ? prevKey.boneData.Get(boneId) : null;
+            BoneDynData nextBoneData = (nextKey != null) ? nextKey.boneData.Get(boneId) : null;
+            if (prevIndex != -1 && nextIndex != -1)
             {
                 // Example: keys at frames 4 and 10, current frame 7, gives t = 1 - 3/6 = 0.5
                 // before easing.
-                float num5 = (num != num2) ? (1f - (float)(keyFrameData3.frame - this.frame) / (float)(keyFrameData3.frame - keyFrameData2.frame)) : 0f;
-                float easeFactor = keyFrameData3.boneData.Get(boneId).EaseFactor;
+                float t = (prevIndex != nextIndex) ? (1f - (float)(nextKey.frame - this.frame) / (float)(nextKey.frame - prevKey.frame)) : 0f;
+                float easeFactor = nextKey.boneData.Get(boneId).EaseFactor;
                 // The ease factor comes from the later key; t is raised to that power, so 1 keeps
                 // it linear.
-                float num6 = (easeFactor == 1f) ? num5 : Mathf.Pow(num5, easeFactor);
-                Vector2 vector = boneDynData2.RelativePosition;
-                Vector2 vector2 = boneDynData3.RelativePosition - boneDynData2.RelativePosition;
-                float num7 = boneDynData2.RelativeRotation;
-                float num8 = boneDynData3.RelativeRotation - boneDynData2.RelativeRotation;
-                boneDynData.RelativePosition = vector + vector2 * num6;
-                boneDynData.RelativeRotation = num7 + num8 * num6;
+                float easedT = (easeFactor == 1f) ? t : Mathf.Pow(t, easeFactor);
+                Vector2 startPosition = prevBoneData.RelativePosition;
+                Vector2 positionDelta = nextBoneData.RelativePosition - prevBoneData.RelativePosition;
+                float startRotation = prevBoneData.RelativeRotation;
+                float rotationDelta = nextBoneData.RelativeRotation - prevBoneData.RelativeRotation;
+                boneDynData.RelativePosition = startPosition + positionDelta * easedT;
+                boneDynData.RelativeRotation = startRotation + rotationDelta * easedT;
                 boneDynData.EaseFactor = easeFactor;
             }
-            else if (num != -1 && num2 == -1)
+            else if (prevIndex != -1 && nextIndex == -1)
             {
-                boneDynData.RelativePosition = boneDynData2.RelativePosition;
-                boneDynData.RelativeRotation = boneDynData2.RelativeRotation;
+                boneDynData.RelativePosition = prevBoneData.RelativePosition;
+                boneDynData.RelativeRotation = prevBoneData.RelativeRotation;
             }
-            else if (num == -1 && num2 != -1)
+            else if (prevIndex == -1 && nextIndex != -1)
             {
                 // Before the first key the bone eases from zero offset; a first key at frame 0
                 // cannot reach here, because it would also count as the earlier key.
-                float num9 = (float)this.frame / (float)keyFrameData3.frame;
-                float easeFactor2 = boneDynData3.EaseFactor;
-                float num10 = (easeFactor2 == 1f) ? num9 : Mathf.Pow(num9, easeFactor2);
-                boneDynData.RelativePosition = boneDynData3.RelativePosition * num10;
-                boneDynData.RelativeRotation = boneDynData3.RelativeRotation * num10;
-                boneDynData.EaseFactor = easeFactor2;
+                float t = (float)this.frame / (float)nextKey.frame;
+                float easeFactor = nextBoneData.EaseFactor;
+                float easedT = (easeFactor == 1f) ? t : Mathf.Pow(t, easeFactor);
+                boneDynData.RelativePosition = nextBoneData.RelativePosition * easedT;
+                boneDynData.RelativeRotation = nextBoneData.RelativeRotation * easedT;
+                boneDynData.EaseFactor = easeFactor;
             }
             return boneDynData;
         }
