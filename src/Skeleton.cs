@@ -39,9 +39,9 @@ public class Skeleton
 
         public void Dispose()
         {
-            foreach (KeyFrameData current in this.keyFrames)
+            foreach (KeyFrameData keyFrame in this.keyFrames)
             {
-                current.Dispose();
+                keyFrame.Dispose();
             }
             this.keyFrames.Clear();
             this.keyFrames = null;
@@ -355,17 +355,13 @@ public class Skeleton
         // Sorting by parent id puts root bones (parent 0) first, but a parent is only found if it
         // was added earlier.
         _data.bones.Sort((BoneFixData b1, BoneFixData b2) => (b1.Parent != b2.Parent) ? b1.Parent.CompareTo(b2.Parent) : b1.Id.CompareTo(b2.Id));
-        foreach (BoneFixData current in this.data.bones)
+        foreach (BoneFixData boneData in this.data.bones)
         {
-            this.bones.Add(new Skeleton.Bone(current, (current.Parent != 0) ? this.GetBone(current.Parent) : null));
+            this.bones.Add(new Skeleton.Bone(boneData, (boneData.Parent != 0) ? this.GetBone(boneData.Parent) : null));
         }
-        using (List<AnimationData>.Enumerator enumerator = this.data.animations.GetEnumerator())
+        foreach (AnimationData animationData in this.data.animations)
         {
-            while (enumerator.MoveNext())
-            {
-                AnimationData current2 = enumerator.Current;
-                this.animations.Add(current2.Name, new Skeleton.Animation(current2));
-            }
+            this.animations.Add(animationData.Name, new Skeleton.Animation(animationData));
         }
     }
 
@@ -378,9 +374,9 @@ public class Skeleton
     public void Dispose()
     {
         this.currentAnimation = null;
-        foreach (Skeleton.Bone current in this.bones)
+        foreach (Skeleton.Bone bone in this.bones)
         {
-            current.Dispose();
+            bone.Dispose();
         }
         this.bones.Clear();
     }
@@ -396,23 +392,23 @@ public class Skeleton
     /// </summary>
     public void CreateBoneObjects(GameObject parent)
     {
-        foreach (Skeleton.Bone current in this.bones)
+        foreach (Skeleton.Bone bone in this.bones)
         {
-            current.EndUpdate();
-            GameObject gameObject = new GameObject("boneObject_" + current.fixData.Name);
-            gameObject.transform.parent = parent.transform;
-            gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+            bone.EndUpdate();
+            GameObject boneObject = new GameObject("boneObject_" + bone.fixData.Name);
+            boneObject.transform.parent = parent.transform;
+            boneObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
             // A higher priority moves the bone nearer the camera, one thousandth of a unit per
             // step.
-            gameObject.transform.localPosition = new Vector3(current.GetPosition().x, current.GetPosition().y, (float)current.fixData.RelativePriority * -0.001f);
-            current.boneObject = gameObject;
+            boneObject.transform.localPosition = new Vector3(bone.GetPosition().x, bone.GetPosition().y, (float)bone.fixData.RelativePriority * -0.001f);
+            bone.boneObject = boneObject;
         }
-        foreach (Skeleton.Bone current2 in this.bones)
+        foreach (Skeleton.Bone bone in this.bones)
         {
-            Skeleton.Bone bone = this.GetBone(current2.fixData.Parent);
-            if (bone != null)
+            Skeleton.Bone parentBone = this.GetBone(bone.fixData.Parent);
+            if (parentBone != null)
             {
-                current2.boneObject.transform.parent = bone.boneObject.transform;
+                bone.boneObject.transform.parent = parentBone.boneObject.transform;
             }
         }
     }
@@ -428,25 +424,25 @@ public class Skeleton
 
     public void RefreshBoneObjects(bool isFlipped)
     {
-        foreach (Skeleton.Bone current in this.bones)
+        foreach (Skeleton.Bone bone in this.bones)
         {
-            current.EndUpdate();
-            current.boneObject.transform.localPosition = new Vector3((!isFlipped) ? (-current.GetPosition().x) : current.GetPosition().x, current.GetPosition().y, (float)current.fixData.RelativePriority * -0.001f);
+            bone.EndUpdate();
+            bone.boneObject.transform.localPosition = new Vector3((!isFlipped) ? (-bone.GetPosition().x) : bone.GetPosition().x, bone.GetPosition().y, (float)bone.fixData.RelativePriority * -0.001f);
         }
     }
 
     public void RefreshCuttingBonePos(bool front)
     {
-        foreach (Skeleton.Bone current in this.bones)
+        foreach (Skeleton.Bone bone in this.bones)
         {
-            if (current.fixData.special != BoneFixData.SpecialType.cutting)
+            if (bone.fixData.special != BoneFixData.SpecialType.cutting)
             {
                 continue;
             }
 	        // This sets world z, not local z, so cutting bones leave the priority layering.
-	        current.boneObject.transform.position = new Vector3(
-	          current.boneObject.transform.position.x,
-	          current.boneObject.transform.position.y,
+	        bone.boneObject.transform.position = new Vector3(
+	          bone.boneObject.transform.position.x,
+	          bone.boneObject.transform.position.y,
 	          front ? 730.01f : 230.01f );
 	      }
         }
@@ -529,23 +525,23 @@ public class Skeleton
             return;
         }
         this.sim_anims = new Dictionary<string, SimulatedAnimation>();
-        foreach (KeyValuePair<string, Skeleton.Animation> current in this.animations)
+        foreach (KeyValuePair<string, Skeleton.Animation> entry in this.animations)
         {
             SimulatedAnimation simulatedAnimation = new SimulatedAnimation();
-            simulatedAnimation.loop = current.Value.loop;
-            simulatedAnimation.timeInterval = current.Value.timeInterval;
+            simulatedAnimation.loop = entry.Value.loop;
+            simulatedAnimation.timeInterval = entry.Value.timeInterval;
             // "surf" is played forward and then backward; i_frames is doubled to cover the
             // mirrored half.
-            if (current.Key == "surf")
+            if (entry.Key == "surf")
             {
-                simulatedAnimation.i_frames = current.Value.frames * 2;
+                simulatedAnimation.i_frames = entry.Value.frames * 2;
             }
             else
             {
-                simulatedAnimation.i_frames = current.Value.frames;
+                simulatedAnimation.i_frames = entry.Value.frames;
             }
             simulatedAnimation.frames = new List<SimulatedFrame>();
-            current.Value.StartSimulation();
+            entry.Value.StartSimulation();
             SimulatedFrame simulatedFrame;
             do
             {
@@ -555,14 +551,14 @@ public class Skeleton
                     Skeleton.Bone bone = this.bones[i];
                     bone.dynData.RelativePosition = Vector2.zero;
                     bone.dynData.RelativeRotation = 0f;
-                    bone.Update(current.Value);
+                    bone.Update(entry.Value);
                     bone.EndUpdate();
                     simulatedFrame.bonesCurrentPosition.Add(new Vector3(bone.GetPosition().x, bone.GetPosition().y, bone.GetRotation()));
                 }
                 simulatedAnimation.frames.Add(simulatedFrame);
             }
-	        while ( !current.Value.SimulationUpdate() );
-        if ( current.Key == "surf" )
+	        while ( !entry.Value.SimulationUpdate() );
+        if ( entry.Key == "surf" )
         {
             // Appends the frames in reverse, so a bake of n samples becomes 2n frames.
             for ( int index = simulatedAnimation.frames.Count - 1; index >= 0; --index )
@@ -570,8 +566,8 @@ public class Skeleton
                 simulatedAnimation.frames.Add(simulatedAnimation.frames[index]);
             }
         }
-        this.sim_anims.Add(current.Key, simulatedAnimation);
-        current.Value.Dispose();
+        this.sim_anims.Add(entry.Key, simulatedAnimation);
+        entry.Value.Dispose();
         }
         Skeleton.storedSimulatedAnimations.Add(this.skeletonId, this.sim_anims);
     }
@@ -583,11 +579,11 @@ public class Skeleton
 
     public Skeleton.Bone GetBone(int boneId)
     {
-        foreach (Skeleton.Bone current in this.bones)
+        foreach (Skeleton.Bone bone in this.bones)
         {
-            if (current.fixData.Id == boneId)
+            if (bone.fixData.Id == boneId)
             {
-                return current;
+                return bone;
             }
         }
         return null;
@@ -595,11 +591,11 @@ public class Skeleton
 
     public Skeleton.Bone GetBone(string name)
     {
-        foreach (Skeleton.Bone current in this.bones)
+        foreach (Skeleton.Bone bone in this.bones)
         {
-            if (current.fixData.Name == name)
+            if (bone.fixData.Name == name)
             {
-                return current;
+                return bone;
             }
         }
         return null;
@@ -607,11 +603,11 @@ public class Skeleton
 
     public Skeleton.Bone GetBone(BoneFixData.SpecialType type)
     {
-        foreach (Skeleton.Bone current in this.bones)
+        foreach (Skeleton.Bone bone in this.bones)
         {
-            if (current.fixData.special == type)
+            if (bone.fixData.special == type)
             {
-                return current;
+                return bone;
             }
         }
         return null;
@@ -620,11 +616,11 @@ public class Skeleton
     public List<Skeleton.Bone> GetBoneChilds(int boneId)
     {
         List<Skeleton.Bone> result = new List<Skeleton.Bone>();
-        foreach (Skeleton.Bone current in this.bones)
+        foreach (Skeleton.Bone bone in this.bones)
         {
-            if (current.fixData.Parent == boneId)
+            if (bone.fixData.Parent == boneId)
             {
-                result.Add(current);
+                result.Add(bone);
             }
         }
         return result;
