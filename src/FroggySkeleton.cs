@@ -108,9 +108,9 @@ public class FroggySkeleton : MonoBehaviour
 	
 	private BoneSprite CreateBoneSprite()
 	{
-		Transform transform = Instantiate(planePrefab) as Transform;
-		transform.gameObject.AddComponent<BoneSprite>();
-		BoneSprite sprite = transform.gameObject.GetComponent<BoneSprite>();
+		Transform plane = Instantiate(planePrefab) as Transform;
+		plane.gameObject.AddComponent<BoneSprite>();
+		BoneSprite sprite = plane.gameObject.GetComponent<BoneSprite>();
         sprite.Init(atlas);
 
         return sprite;
