@@ -64,12 +64,12 @@ public class SpritePlaneScript : MonoBehaviour {
 
                     // Pixel size is the texture size times the UV span; for example, 0.25 of a
                     // 512-pixel texture gives 128.
-                    Vector2 textureSize = new Vector2(this.gameObject.renderer.sharedMaterial.mainTexture.width * (uv[3].x - uv[0].x), this.gameObject.renderer.sharedMaterial.mainTexture.height * (uv[3].y - uv[0].y));
-					this.spriteComponent.SetSize((int)textureSize.x, (int)textureSize.y);
+                    Vector2 spriteSize = new Vector2(this.gameObject.renderer.sharedMaterial.mainTexture.width * (uv[3].x - uv[0].x), this.gameObject.renderer.sharedMaterial.mainTexture.height * (uv[3].y - uv[0].y));
+					this.spriteComponent.SetSize((int)spriteSize.x, (int)spriteSize.y);
 					base.transform.localScale = new Vector3((!SpritePlaneScript.isFlipped) ? -1f : 1f, 1f, 1f);
 					// Offset places the pivot relative to the sprite centre.
-					Vector2 halfsize = new Vector2(this.sprite.spriteData.pivot.x - Mathf.Abs(this.spriteComponent.width) / 2f, this.sprite.spriteData.pivot.y - Mathf.Abs(this.spriteComponent.height) / 2f);
-					this.spriteComponent.SetOffset(new Vector2(((!SpritePlaneScript.isFlipped) ? -1f : -1f) * halfsize.x, halfsize.y));
+					Vector2 offset = new Vector2(this.sprite.spriteData.pivot.x - Mathf.Abs(this.spriteComponent.width) / 2f, this.sprite.spriteData.pivot.y - Mathf.Abs(this.spriteComponent.height) / 2f);
+					this.spriteComponent.SetOffset(new Vector2(((!SpritePlaneScript.isFlipped) ? -1f : -1f) * offset.x, offset.y));
 				}
 			}
 		}
