@@ -26,8 +26,8 @@ public class TextureAtlas
 		this.material = new Material(Shader.Find("Mobile/Particles/Alpha Blended"));
 		this.material.name = "material_" + this.id + "_" + this.filename;
 		this.material.color = Color.white;
-		Texture2D texture2D = Resources.Load("Froggy/" + this.filename, typeof(Texture2D)) as Texture2D;
-		if (texture2D == null)
+		Texture2D texture = Resources.Load("Froggy/" + this.filename, typeof(Texture2D)) as Texture2D;
+		if (texture == null)
 		{
 			Debug.LogError("Atlas not found: " + this.filename);
 			return false;
@@ -36,7 +36,7 @@ public class TextureAtlas
 		// used.
 		if (!TextureAtlas.textures.ContainsKey(this.filename))
 		{
-			TextureAtlas.textures.Add(this.filename, texture2D);
+			TextureAtlas.textures.Add(this.filename, texture);
 		}
 		this.material.mainTexture = TextureAtlas.textures[this.filename];
 		if (this.material.mainTexture == null)
