@@ -86,11 +86,11 @@ public class FakeAnimation3D : MonoBehaviour
 
     #region Additional Methods
 
-    public void SetCompleted( bool b )
+    public void SetCompleted( bool completed )
     {
         // Jumps almost to the end, so the next frame lands in the final state. Passing false
         // changes nothing.
-        if ( b )
+        if ( completed )
             t = 0.99f;
     }
 
