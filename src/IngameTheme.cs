@@ -347,20 +347,20 @@ public class IngameTheme : GUIBar
 
 		Vector3 cameraMiddlePos = Camera.main.transform.position;
 
-		float screenWidth = GfxSettings.Instance().GetScreenWidth() / 2f;
-		float screenHeight = GfxSettings.Instance().GetScreenHeight() / 2f;
+		float halfScreenWidth = GfxSettings.Instance().GetScreenWidth() / 2f;
+		float halfScreenHeight = GfxSettings.Instance().GetScreenHeight() / 2f;
 		
 		if(this.StartScene_PlantLeft != null)
-		this.StartScene_PlantLeft.transform.localPosition = new Vector3(cameraMiddlePos.x - screenWidth - 10f, cameraMiddlePos.y - 3f, -401f);
+		this.StartScene_PlantLeft.transform.localPosition = new Vector3(cameraMiddlePos.x - halfScreenWidth - 10f, cameraMiddlePos.y - 3f, -401f);
 		if(this.StartScene_PlantRight != null)
-		this.StartScene_PlantRight.transform.localPosition = new Vector3(cameraMiddlePos.x - screenWidth + 553f, cameraMiddlePos.y - 3f, -401f);
+		this.StartScene_PlantRight.transform.localPosition = new Vector3(cameraMiddlePos.x - halfScreenWidth + 553f, cameraMiddlePos.y - 3f, -401f);
 		if(this.StartScene_Steg != null)
-		this.StartScene_Steg.transform.localPosition = new Vector3(cameraMiddlePos.x - screenWidth + this.StartScene_Steg.width / 2f + 100f, cameraMiddlePos.y + this.StartScene_Steg.height / 2f, STATIC_SPEED_MAGNET_MIN);
+		this.StartScene_Steg.transform.localPosition = new Vector3(cameraMiddlePos.x - halfScreenWidth + this.StartScene_Steg.width / 2f + 100f, cameraMiddlePos.y + this.StartScene_Steg.height / 2f, STATIC_SPEED_MAGNET_MIN);
 		if(this.StartScene_Top != null)
-		this.StartScene_Top.transform.localPosition = new Vector3(cameraMiddlePos.x - screenWidth - 3f, cameraMiddlePos.y + screenHeight + screenHeight + 10f, STATIC_SPEED_MAGNET_MIN);
+		this.StartScene_Top.transform.localPosition = new Vector3(cameraMiddlePos.x - halfScreenWidth - 3f, cameraMiddlePos.y + halfScreenHeight + halfScreenHeight + 10f, STATIC_SPEED_MAGNET_MIN);
 		
 		if(this.lauchMachine != null)
-		this.lauchMachine.transform.localPosition = new Vector3(cameraMiddlePos.x - screenWidth + 315f, cameraMiddlePos.y + 375f, STATIC_SPEED_MAGNET_MIN);
+		this.lauchMachine.transform.localPosition = new Vector3(cameraMiddlePos.x - halfScreenWidth + 315f, cameraMiddlePos.y + 375f, STATIC_SPEED_MAGNET_MIN);
 	}
 
 	public void GenerateStartObjects()
@@ -368,22 +368,22 @@ public class IngameTheme : GUIBar
 		// Start objects are placed by hand around the background position. The last positions are
 		// set far back so the regular spawning goes ahead on the next update.
 		this.lastFarWaterObjectPos = -50000f;
-		IngameMovingObject obj = GetRandomNotVisibleObject(this.FarWaterObjectList);
-		obj.Create(LAYER_SPEED_FARWATEROBJECT);
-		obj.transform.position = new Vector3(UnityEngine.Random.Range(-200, 700) + this.Layer_Background.position.x, obj.transform.position.y, obj.transform.position.z);
+		IngameMovingObject farWaterObject = GetRandomNotVisibleObject(this.FarWaterObjectList);
+		farWaterObject.Create(LAYER_SPEED_FARWATEROBJECT);
+		farWaterObject.transform.position = new Vector3(UnityEngine.Random.Range(-200, 700) + this.Layer_Background.position.x, farWaterObject.transform.position.y, farWaterObject.transform.position.z);
 		
 		this.lastMountainPos = -30000f;
-		IngameMovingObject obj2 = GetRandomNotVisibleObject(this.MountainList);
-		obj2.Create(LAYER_SPEED_MOUNTAIN);
-		obj2.transform.position = new Vector3(UnityEngine.Random.Range(0, 300) + this.Layer_Background.position.x, obj2.transform.position.y, obj2.transform.position.z);
+		IngameMovingObject mountain = GetRandomNotVisibleObject(this.MountainList);
+		mountain.Create(LAYER_SPEED_MOUNTAIN);
+		mountain.transform.position = new Vector3(UnityEngine.Random.Range(0, 300) + this.Layer_Background.position.x, mountain.transform.position.y, mountain.transform.position.z);
 
 		this.lastCloudPos = new Vector3(-10000, 0, 0);
-		IngameMovingObject o = GetRandomNotVisibleObject(CloudList);
+		IngameMovingObject cloud = GetRandomNotVisibleObject(CloudList);
 	
-		if(o != null)
+		if(cloud != null)
 		{
-			o.CreateCloud(Vector3.zero, Vector3.zero, LAYER_STATICSPEED_CLOUD, LAYER_STATICSPEED_CLOUD);
-			o.transform.position = new Vector3(UnityEngine.Random.Range(-300, 500) + this.Layer_Background.position.x, UnityEngine.Random.Range(400, 700f), o.transform.position.z);
+			cloud.CreateCloud(Vector3.zero, Vector3.zero, LAYER_STATICSPEED_CLOUD, LAYER_STATICSPEED_CLOUD);
+			cloud.transform.position = new Vector3(UnityEngine.Random.Range(-300, 500) + this.Layer_Background.position.x, UnityEngine.Random.Range(400, 700f), cloud.transform.position.z);
 		}
 	}
 	
@@ -401,21 +401,21 @@ public class IngameTheme : GUIBar
 		if (froggyPos.x - lastFarWaterObjectPos > 35000f)
 		{
 			lastFarWaterObjectPos = froggyPos.x;
-			IngameMovingObject obj = GetRandomNotVisibleObject(FarWaterObjectList);
+			IngameMovingObject farWaterObject = GetRandomNotVisibleObject(FarWaterObjectList);
 
-			if (obj != null)
+			if (farWaterObject != null)
 			{
-				obj.Create(LAYER_SPEED_FARWATEROBJECT);
+				farWaterObject.Create(LAYER_SPEED_FARWATEROBJECT);
 			}
 		}
 
 		if (Vector3.Distance(froggyPos, lastCloudPos) > 8000f)
 		{
 			lastCloudPos = froggyPos;
-			IngameMovingObject o = GetRandomNotVisibleObject(CloudList);
+			IngameMovingObject cloud = GetRandomNotVisibleObject(CloudList);
 	
-			if(o != null)
-				o.CreateCloud(froggyPos, froggyPosChange, LAYER_SPEED_CLOUD, LAYER_STATICSPEED_CLOUD);
+			if(cloud != null)
+				cloud.CreateCloud(froggyPos, froggyPosChange, LAYER_SPEED_CLOUD, LAYER_STATICSPEED_CLOUD);
 		}
 
 		// Faster climbs shorten the star spacing, down to 70 percent of starsDistance. With speedY
@@ -456,10 +456,10 @@ public class IngameTheme : GUIBar
 		if (froggyPos.x - lastFlyingIngameObjectPos.x > flyingObjectsDistance)
 		{
 			lastFlyingIngameObjectPos = froggyPos + Vector3.right * UnityEngine.Random.Range(-500, 500);
-			IngameMovingObject o = GetRandomNotVisibleObject(FlyingIngameObjectList);
+			IngameMovingObject bird = GetRandomNotVisibleObject(FlyingIngameObjectList);
 	
-			if(o != null)
-				o.CreateBird(froggyPos, froggyPosChange, LAYER_SPEED_FLYINGINGAMEOBJECT, STATIC_SPEED_FLYINGINGAMEOBJECT);
+			if(bird != null)
+				bird.CreateBird(froggyPos, froggyPosChange, LAYER_SPEED_FLYINGINGAMEOBJECT, STATIC_SPEED_FLYINGINGAMEOBJECT);
 		}
 			
 		float onWaterDistance = 0f;
@@ -589,10 +589,10 @@ public class IngameTheme : GUIBar
 		if (froggyPos.x - lastPowerupPos.x > powerupDistance)
 		{
 			lastPowerupPos = froggyPos + Vector3.right * UnityEngine.Random.Range(-1000, 1000);
-			IngameMovingObject o = GetRandomNotVisibleObject(PowerupList);
+			IngameMovingObject powerup = GetRandomNotVisibleObject(PowerupList);
 	
-			if(o != null)
-				o.CreatePowerUp(froggyPos, froggyPosChange, LAYER_SPEED_MYSTERYBOX, UnityEngine.Random.Range(STATIC_SPEED_MAGNET_MIN, STATIC_SPEED_MAGNET_MAX));
+			if(powerup != null)
+				powerup.CreatePowerUp(froggyPos, froggyPosChange, LAYER_SPEED_MYSTERYBOX, UnityEngine.Random.Range(STATIC_SPEED_MAGNET_MIN, STATIC_SPEED_MAGNET_MAX));
 		}
 
 
@@ -613,10 +613,10 @@ public class IngameTheme : GUIBar
 		if (froggyPos.x - lastMysteryBoxPos.x > mysteryBoxDistance)
 		{
 			lastMysteryBoxPos = froggyPos + Vector3.right * UnityEngine.Random.Range(0, 3000);
-			IngameMovingObject o = GetRandomNotVisibleObject(MysteryBoxList);
+			IngameMovingObject mysteryBox = GetRandomNotVisibleObject(MysteryBoxList);
 	
-			if(o != null)
-				o.CreateMysteryBox(froggyPos, froggyPosChange, LAYER_SPEED_MYSTERYBOX, UnityEngine.Random.Range(STATIC_SPEED_MYSTERYBOX_MIN, STATIC_SPEED_MYSTERYBOX_MAX));
+			if(mysteryBox != null)
+				mysteryBox.CreateMysteryBox(froggyPos, froggyPosChange, LAYER_SPEED_MYSTERYBOX, UnityEngine.Random.Range(STATIC_SPEED_MYSTERYBOX_MIN, STATIC_SPEED_MYSTERYBOX_MAX));
 		}
 
 		// Sea lava stones fall only in the last 500 units of each 2000-unit block. The gap between
