@@ -24,18 +24,18 @@ public class Upgrade
 
     public enum Type {None, ThrowPower, Weight, AirDrag, WaterFriction, EnergyGainChanceAtBounce, Jetpack , JetpackNuclear, Wingsuit, StarBoost, Surf, LavaResist, SlamMeter, MoreBubbles, MoreMines, MagnetTime };
 
-    public Upgrade(Type t, bool e, int pr, string n, List<float> v, List<int> p, Type req, string desc, string desc2)
+    public Upgrade(Type type, bool enabled, int priority, string name, List<float> values, List<int> prices, Type requirement, string description, string description2)
     {
-        enabled = e;
-        priority = pr;
-        name = n;
-        values = v;
-        prices = p;
-        requirement = req;
+        this.enabled = enabled;
+        this.priority = priority;
+        this.name = name;
+        this.values = values;
+        this.prices = prices;
+        this.requirement = requirement;
         level = 0;
-        description = desc;
-        description2 = desc2;
-        type = t;
+        this.description = description;
+        this.description2 = description2;
+        this.type = type;
     }
 
     public string Name
