@@ -13,11 +13,11 @@ public class Water : MonoBehaviour
 		public float Height;
 		public float Speed;
 		
-		public WaterColumn(float h, float th, float s, int maxc, int c)
+		public WaterColumn(float height, float targetHeight, float speed, int columnCount, int index)
 		{
-			Height = h;
-			TargetHeight = th;
-			Speed = s;
+			Height = height;
+			TargetHeight = targetHeight;
+			Speed = speed;
 		}
 
 		/// <summary>
@@ -125,7 +125,7 @@ public class Water : MonoBehaviour
 		
 		uv_offset += froggy.GetSpeed() * 0.01f * (Time.deltaTime);
 		
-		float mult = Time.timeSinceLevelLoad * 0.005f;
+		float uvScroll = Time.timeSinceLevelLoad * 0.005f;
 		
 		
 		// Each quad joins column c-1 to column c, so the loop starts at 1; quad c takes vertices
@@ -140,12 +140,12 @@ public class Water : MonoBehaviour
 			verts[nVertices++] = new Vector3(screenLeft + ((c + 0) * Scale), screenBottom, 0);
 			verts[nVertices++] = new Vector3(screenLeft + ((c - 1) * Scale), screenBottom, 0);
 
-			float u1 = (float)c / 100.0f + mult;
+			float u1 = (float)c / 100.0f + uvScroll;
 			// u wraps into [0, 1) and is then doubled. If the wrap falls between the two edges, u1
 			// drops to 0 so the quad doesn't sample the texture in reverse.
 			u1 -= (int)u1;
 			
-			float u2 = (float)(c + 1) / 100.0f + mult;
+			float u2 = (float)(c + 1) / 100.0f + uvScroll;
 			u2 -= (int)u2;
 			u1 *= 2f;
 			u2 *= 2f;
@@ -208,9 +208,9 @@ public class Water : MonoBehaviour
 		float r = ((ColumnCount * Scale) * 0.5f) + xPositionFromCenter;
 		int i = (int)Mathf.Clamp(r / Scale, 0, ColumnCount - 1);
 		
-		float height = columns[i].Height - columns[Mathf.Max(0, i - 1)].Height;
+		float heightDiff = columns[i].Height - columns[Mathf.Max(0, i - 1)].Height;
 		// At column 0 the column is compared with itself, giving 0.
-		float angle = height * 4;
+		float angle = heightDiff * 4;
 		return angle;
 	}
 	public float GetHeightDiff(float xPositionFromCenter)
