@@ -108,14 +108,14 @@ public class GameMode : MonoBehaviour
 		// -1 means no theme transition is in progress; LateUpdate checks this value.
 		nextTheme = -1;
 
-		Vector3 v = Gamelogic.Instance.themes[currentTheme].transform.position;
-		Gamelogic.Instance.themes[currentTheme].transform.position = new Vector3(0f, v.y, v.z);
+		Vector3 themePos = Gamelogic.Instance.themes[currentTheme].transform.position;
+		Gamelogic.Instance.themes[currentTheme].transform.position = new Vector3(0f, themePos.y, themePos.z);
 		Gamelogic.Instance.themes[currentTheme].GetComponent<IngameTheme>().enabled = true;
 		Gamelogic.Instance.themes[currentTheme].transform.FindChild("Foreground").FindChild("dynamic_water").GetComponent<Water>().enabled = true;
 
-		v = Gamelogic.Instance.themes[1].transform.position;
+		themePos = Gamelogic.Instance.themes[1].transform.position;
 		// Parks the second theme far off screen until a transition pulls it in.
-		Gamelogic.Instance.themes[1].transform.position = new Vector3(-100000f, v.y, v.z);
+		Gamelogic.Instance.themes[1].transform.position = new Vector3(-100000f, themePos.y, themePos.z);
 
 		StartCoroutine(Gamelogic.Instance.themes[0].RestartDelayed(true));
 		StartCoroutine(Gamelogic.Instance.themes[1].RestartDelayed(false));
@@ -150,10 +150,10 @@ public class GameMode : MonoBehaviour
 
 	void InitFrog()
 	{
-		Vector3 v = Camera.main.transform.position;
+		Vector3 cameraPos = Camera.main.transform.position;
 		float widthHalf = GfxSettings.Instance().GetScreenWidth() / 2f;
 		float heightHalf = GfxSettings.Instance().GetScreenHeight() / 2f;
-		Gamelogic.Instance.Froggy.transform.localPosition = new Vector3(v.x - widthHalf + 570f, v.y - heightHalf + 248f + 50f, Gamelogic.Instance.Froggy.transform.position.z);
+		Gamelogic.Instance.Froggy.transform.localPosition = new Vector3(cameraPos.x - widthHalf + 570f, cameraPos.y - heightHalf + 248f + 50f, Gamelogic.Instance.Froggy.transform.position.z);
 		Gamelogic.Instance.Froggy.transform.rotation = Gamelogic.Instance.Froggy.visual_skeletal.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 
 		Gamelogic.Instance.Froggy.Init(Gamelogic.Instance.themes[currentTheme]);
@@ -181,12 +181,12 @@ public class GameMode : MonoBehaviour
 	/// <summary>
 	/// Repeating the current state is a no-op, so per-state side effects run once per entry.
 	/// </summary>
-	public void ChangeState(State st)
+	public void ChangeState(State newState)
 	{
-		if (state == st)
+		if (state == newState)
 			return;
 
-		state = st;
+		state = newState;
 
 		// Stop surfing sound
 		if (surfSound != null) {
@@ -323,16 +323,16 @@ public class GameMode : MonoBehaviour
 		Time.timeScale = pause ? 0 : 1;
 	}
 
-	public void Mute(bool b) {
+	public void Mute(bool mute) {
 		if (laucherBeepSound != null) {
-			laucherBeepSound.mute = b;
+			laucherBeepSound.mute = mute;
 		}
 
 		if (surfSound != null) {
-			surfSound.mute = b;
+			surfSound.mute = mute;
 		}
 
-		Gamelogic.Instance.Froggy.Mute(b);
+		Gamelogic.Instance.Froggy.Mute(mute);
 	}
 
 	/// <summary>
@@ -340,7 +340,7 @@ public class GameMode : MonoBehaviour
 	/// </summary>
 	public int CalculateCash()
 	{
-		float distance = Gamelogic.Instance.Froggy.GetDistance() / 5f;
+		float distanceBonus = Gamelogic.Instance.Froggy.GetDistance() / 5f;
 
 		// Every star is worth 2 cash
 		float starBonus = starsCollected * 2f;
@@ -350,7 +350,7 @@ public class GameMode : MonoBehaviour
 
 		// Includes extra coin saved from mystery boxes; ShowResultScreen zeroes it right after
 		// this is computed.
-		return (int)Mathf.Floor(distance + starBonus + themeBonus + Gamelogic.Me.saveData.Mysterybox_ExtraCoin);
+		return (int)Mathf.Floor(distanceBonus + starBonus + themeBonus + Gamelogic.Me.saveData.Mysterybox_ExtraCoin);
 	}
 
 	/// <summary>
@@ -380,20 +380,20 @@ public class GameMode : MonoBehaviour
 
 		// One popup per box, shown in turn.
 		for (int i = 0 ; i < mysteryBoxCollected; ++i) {
-			MysteryBox m = MysteryBox.GetRandomMysteryBox();
-			switch (m.Type) {
+			MysteryBox box = MysteryBox.GetRandomMysteryBox();
+			switch (box.Type) {
 				case MysteryBox.eType.extra_coin: {
-					m.PlusCoin = CalculateMysteryBoxExtraCoin();
+					box.PlusCoin = CalculateMysteryBoxExtraCoin();
 					break;
 				}
 			}
 
-			yield return Gamelogic.Instance.StartCoroutine(GUIPopUpLayer.Instance.ShowMysteryBoxGUI(m));
+			yield return Gamelogic.Instance.StartCoroutine(GUIPopUpLayer.Instance.ShowMysteryBoxGUI(box));
 			
 			// An accepted second chance relaunches the frog and ends the result flow here; the
 			// boxes up to and including this one are removed, so the rest are still shown at the
 			// next sink.
-			if (m.Type == MysteryBox.eType.second_chance && m.IsAccepted) {
+			if (box.Type == MysteryBox.eType.second_chance && box.IsAccepted) {
 				mysteryBoxCollected -= (i + 1);
 				Gamelogic.Me.saveData.Mysterybox_SecondChance--;
 				Gamelogic.Instance.Froggy.SecondChanceThrow();
@@ -469,7 +469,7 @@ public class GameMode : MonoBehaviour
 		GoogleAnalytics.Instance.TrackEvent(GoogleAnalytics.eGAPageview.ingame, GoogleAnalytics.eGAEventCategories.ingame, GoogleAnalytics.eGAEventActions.ingame_maxheight, "Frog maximum height", (int)res.frog_height);
 		GoogleAnalytics.Instance.TrackEvent(GoogleAnalytics.eGAPageview.ingame, GoogleAnalytics.eGAEventCategories.ingame, GoogleAnalytics.eGAEventActions.ingame_maxspeed, "Frog maximum speed", (int)res.frog_speed);
 
-		GoogleAnalytics.Instance.TrackEvent(GoogleAnalytics.eGAPageview.ingame, GoogleAnalytics.eGAEventCategories.ingame, GoogleAnalytics.eGAEventActions.ingame_coin, "Reward cash", (int)res.cash);
+		GoogleAnalytics.Instance.TrackEvent(GoogleAnalytics.eGAPageview.ingame, GoogleAnalytics.eGAEventCategories.ingame, GoogleAnalytics.eGAEventActions.ingame_coin, "Reward cash", res.cash);
 
 		if (hud != null) {
 			// Moves the HUD off screen instead of destroying it; Gamelogic.Update reads hud to
