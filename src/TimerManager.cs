@@ -45,12 +45,12 @@ public class Timer
         {
             return false;
         }
-        float dt = Now();
-        if (dt >= startTime + duration)
+        float now = Now();
+        if (now >= startTime + duration)
         {
             // Restarts from the current time, not from the due time, so lateness accumulates. With
             // duration 1, a check at 1.02 puts the next tick at 2.02 or later.
-            startTime = dt;
+            startTime = now;
             ticks++;
             return (true);
         }
@@ -58,13 +58,13 @@ public class Timer
     }
     public float GetRemainingTime()
     {
-        float dt = Now();
+        float now = Now();
 
-        if (dt >= startTime + duration)
+        if (now >= startTime + duration)
         {
             return 0f;
         }
-        return startTime + duration - dt;
+        return startTime + duration - now;
     }
     public bool HasMoreTicks()
     {
@@ -119,11 +119,11 @@ public class TimerManager : MonoBehaviour
         }
     }
     //--------------------------------------------------
-    public int AddTimer(Timer t)
+    public int AddTimer(Timer timer)
     {
         // Returns the id that RemTimer needs; RemTimer ignores unknown ids.
-        timers.Add(t);
-        return t.ID();
+        timers.Add(timer);
+        return timer.ID();
     }
     public void RemTimer(int id)
     {
