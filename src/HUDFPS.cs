@@ -12,7 +12,7 @@ public class HUDFPS : MonoBehaviour
     private float timeleft;
     private float timer;
     private float allTimer;
-    private float saveR;
+    private float sinceSave;
 
     public float updateInterval = 0.5F;
     private bool needTimerUpdate = true;
@@ -47,8 +47,8 @@ public class HUDFPS : MonoBehaviour
         }
         TimerProcess();
         // Playtime is also flushed about once a minute, so a crash loses at most about 60 seconds.
-        saveR += Time.deltaTime;
-        if (saveR > 60.0f) { saveR = 0.0f; SaveTimers(); }
+        sinceSave += Time.deltaTime;
+        if (sinceSave > 60.0f) { sinceSave = 0.0f; SaveTimers(); }
     }
 
     /// <summary>
