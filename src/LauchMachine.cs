@@ -25,7 +25,7 @@ public class LauchMachine : MonoBehaviour
     private float standRotationMax = 0;
     private float actProgressbarValue=0;
 		
-    private float t=0;
+    private float meterPhase=0;
 
     public void Init()
     {
@@ -74,10 +74,10 @@ public class LauchMachine : MonoBehaviour
 				sign = 1f;
 			}
 			
-			t += Time.deltaTime *speed;
-			// The meter is |sin t| scaled to the ceiling. The sign flips above do not steer it,
+			meterPhase += Time.deltaTime *speed;
+			// The meter is |sin meterPhase| scaled to the ceiling. The sign flips above do not steer it,
 			// but the last sign set here becomes the stand's first shake direction.
-			actProgressbarValue = Mathf.Abs(Mathf.Sin(t)) * max_progress;		
+			actProgressbarValue = Mathf.Abs(Mathf.Sin(meterPhase)) * max_progress;		
 			
 			pb_bar.Value = Mathf.Clamp(actProgressbarValue, 0, max_progress);
         }
