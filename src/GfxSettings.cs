@@ -40,7 +40,7 @@ public class GfxSettings {
 	}
 	
 	public int GetScreenWidth(){
-		return (int)((((float)640.0f)/Screen.height) * Screen.width);
+		return (int)((640.0f/Screen.height) * Screen.width);
 	}
 	
 	public int GetScreenHeight(){
