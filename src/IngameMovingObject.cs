@@ -159,21 +159,21 @@ public class IngameMovingObject : MonoBehaviour
         this.transform.position = pos;
     }
 
-    public void Create(float lsp)
+    public void Create(float layerSpeed)
     {
-        Create(lsp, 0f);
+        Create(layerSpeed, 0f);
     }
 
-    public void Create(float lsp, float ssp)
+    public void Create(float layerSpeed, float staticSpeed)
     {
-        Create(lsp, ssp, this.transform.parent.position.y + default_y);
+        Create(layerSpeed, staticSpeed, this.transform.parent.position.y + default_y);
     }
 
     /// <summary>
     /// Spawns just past the right screen edge. Example: screenWidth 1000, orthographicSize 384,
     /// Screen.height 768 gives an offset of 500 world units, plus the sprite width.
     /// </summary>
-    public void Create(float lsp, float ssp, float y)
+    public void Create(float layerSpeed, float staticSpeed, float y)
     {
         this.gameObject.SetActive(true);
 
@@ -186,8 +186,8 @@ public class IngameMovingObject : MonoBehaviour
         this.transform.position = new Vector3(Camera.main.transform.position.x + offsetFromEdge + width, y, this.transform.position.z);
         
         lastCamPos = Camera.main.transform.position.x;
-        layerSpeed = lsp;
-        staticSpeed = ssp;
+        this.layerSpeed = layerSpeed;
+        this.staticSpeed = staticSpeed;
 
         if (this.collider != null)
         {
@@ -195,16 +195,16 @@ public class IngameMovingObject : MonoBehaviour
         }
     }
 
-    public void CreateCloud(Vector3 froggyPos, Vector3 froggyPosChange, float lsp, float ssp)
+    public void CreateCloud(Vector3 froggyPos, Vector3 froggyPosChange, float layerSpeed, float staticSpeed)
     {
         // Height range follows the player's vertical travel direction, clamped to 400..1300.
         float min_y = Mathf.Max(froggyPos.y - froggyPosChange.normalized.y*200f, 400f);
         float max_y = Mathf.Min(froggyPos.y + froggyPosChange.normalized.y*300f, 1300f);
 
-        Create(lsp, ssp, Random.Range(min_y, max_y));
+        Create(layerSpeed, staticSpeed, Random.Range(min_y, max_y));
     }
 
-    public void CreateStar(Vector3 froggyPos, Vector3 froggyPosChange, float lsp, float ssp)
+    public void CreateStar(Vector3 froggyPos, Vector3 froggyPosChange, float layerSpeed, float staticSpeed)
     {
         float min_y = Mathf.Max(froggyPos.y - 1000f, 50f);
         float max_y = Mathf.Max(froggyPos.y + 500f, 50f);
@@ -215,10 +215,10 @@ public class IngameMovingObject : MonoBehaviour
             max_y = temp;
         }
 
-        Create(lsp, ssp, Random.Range(min_y, max_y));
+        Create(layerSpeed, staticSpeed, Random.Range(min_y, max_y));
     }
 
-    public void CreateBird(Vector3 froggyPos, Vector3 froggyPosChange, float lsp, float ssp)
+    public void CreateBird(Vector3 froggyPos, Vector3 froggyPosChange, float layerSpeed, float staticSpeed)
     {
         float min_y = Mathf.Max(froggyPos.y - 400f, 200f);
         float max_y = Mathf.Min(froggyPos.y + 500f, 1500f);
@@ -231,7 +231,7 @@ public class IngameMovingObject : MonoBehaviour
             max_y = temp;
         }
         // Unlike clouds, the chosen range is relative and added on top of the player's height.
-        Create(lsp, ssp, Random.Range(min_y + froggyPos.y, max_y + froggyPos.y));
+        Create(layerSpeed, staticSpeed, Random.Range(min_y + froggyPos.y, max_y + froggyPos.y));
 
         Transform visual = this.transform.FindChild("visual");
         if (visual != null)
@@ -240,7 +240,7 @@ public class IngameMovingObject : MonoBehaviour
         }
     }
 
-    public void CreateMysteryBox(Vector3 froggyPos, Vector3 froggyPosChange, float lsp, float ssp)
+    public void CreateMysteryBox(Vector3 froggyPos, Vector3 froggyPosChange, float layerSpeed, float staticSpeed)
     {
         float min_y = Mathf.Max(froggyPos.y - 300f, 200f);
         float max_y = Mathf.Min(froggyPos.y + 400f, 1000f);
@@ -250,10 +250,10 @@ public class IngameMovingObject : MonoBehaviour
             min_y = max_y;
             max_y = temp;
         }
-        Create(lsp, ssp, Random.Range(min_y + froggyPos.y, max_y + froggyPos.y));
+        Create(layerSpeed, staticSpeed, Random.Range(min_y + froggyPos.y, max_y + froggyPos.y));
     }
 
-    public void CreatePowerUp(Vector3 froggyPos, Vector3 froggyPosChange, float lsp, float ssp)
+    public void CreatePowerUp(Vector3 froggyPos, Vector3 froggyPosChange, float layerSpeed, float staticSpeed)
     {
         float min_y = Mathf.Max(froggyPos.y - 300f, 200f);
         float max_y = Mathf.Min(froggyPos.y + 400f, 1000f);
@@ -263,10 +263,10 @@ public class IngameMovingObject : MonoBehaviour
             min_y = max_y;
             max_y = temp;
         }
-        Create(lsp, ssp, Random.Range(min_y + froggyPos.y, max_y + froggyPos.y));
+        Create(layerSpeed, staticSpeed, Random.Range(min_y + froggyPos.y, max_y + froggyPos.y));
     }
 
-    public void CreateLavaStone(Vector3 froggyPos, Vector3 froggyPosChange, float lsp)
+    public void CreateLavaStone(Vector3 froggyPos, Vector3 froggyPosChange, float layerSpeed)
     {
         float min_y = Mathf.Max(froggyPos.y + 200f, 500f);
         float max_y = Mathf.Min(froggyPos.y + 500f, 1000f);
@@ -276,11 +276,11 @@ public class IngameMovingObject : MonoBehaviour
             min_y = max_y;
             max_y = temp;
         }
-        Create(lsp, Random.Range(100f, 400f), Random.Range(min_y, max_y));
+        Create(layerSpeed, Random.Range(100f, 400f), Random.Range(min_y, max_y));
         this.transform.GetComponent<PackedSprite>().SetState(0);
     }
 
-    public void CreateLavaStoneFarAway(Vector3 froggyPos, Vector3 froggyPosChange, float lsp)
+    public void CreateLavaStoneFarAway(Vector3 froggyPos, Vector3 froggyPosChange, float layerSpeed)
     {
         float min_y = Mathf.Max(froggyPos.y + 1000f, 1200f);
         float max_y = Mathf.Min(froggyPos.y + 2000f, 5000f);
@@ -290,22 +290,22 @@ public class IngameMovingObject : MonoBehaviour
             min_y = max_y;
             max_y = temp;
         }
-        Create(lsp, Random.Range(20f, 100f), Random.Range(min_y, max_y));
+        Create(layerSpeed, Random.Range(20f, 100f), Random.Range(min_y, max_y));
     }
 
-    public void CreateSplash(float lsp, float ssp)
+    public void CreateSplash(float layerSpeed, float staticSpeed)
     {
-        Create(lsp, ssp);
+        Create(layerSpeed, staticSpeed);
         this.transform.localPosition = new Vector3(Gamelogic.Instance.Froggy.transform.position.x - Camera.main.transform.position.x, -50f, 10f);
     }
 
     /// <summary>
     /// Only resets scrolling state; it does not activate or reposition the object.
     /// </summary>
-    public void CreateParticle(float lsp)
+    public void CreateParticle(float layerSpeed)
     {
         lastCamPos = Camera.main.transform.position.x;
-        layerSpeed = lsp;
+        this.layerSpeed = layerSpeed;
         staticSpeed = 0f;
     }
 
