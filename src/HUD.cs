@@ -40,11 +40,11 @@ public class HUD : MonoBehaviour
 	private bool IsFlyingComponentsVisible = false;
 	private bool isHandVisible = false;
 
-	private int d = 0;
-	private int s = 0;
-	private float h = 0;
+	private int shownDistance = 0;
+	private int shownSpeed = 0;
+	private float shownHeight = 0;
 	
-	private float sc = 0;
+	private float handEffectScale = 0;
 	private float lastTime = 0;
 
 	[System.NonSerialized]
@@ -102,23 +102,23 @@ public class HUD : MonoBehaviour
 
 	private void positionThis()
 	{
-		float hw = GfxSettings.Instance().GetScreenWidth()/2f;
-		float hh = GfxSettings.Instance().GetScreenHeight()/2f;
+		float halfWidth = GfxSettings.Instance().GetScreenWidth()/2f;
+		float halfHeight = GfxSettings.Instance().GetScreenHeight()/2f;
 
 		// position buttons
-		btn_pause.transform.localPosition = new Vector3(-hw + 40f, hh - 40f, -20f);
-		btn_jetpack.transform.localPosition = new Vector3(hw - 100f, hh - 320f, -20f);
-		btn_surf.transform.localPosition = new Vector3(hw - 100f, hh - 210f, -20f);
-		btn_wingsuit.transform.localPosition = new Vector3(hw - 100f, -hh + 380f, -20f);
+		btn_pause.transform.localPosition = new Vector3(-halfWidth + 40f, halfHeight - 40f, -20f);
+		btn_jetpack.transform.localPosition = new Vector3(halfWidth - 100f, halfHeight - 320f, -20f);
+		btn_surf.transform.localPosition = new Vector3(halfWidth - 100f, halfHeight - 210f, -20f);
+		btn_wingsuit.transform.localPosition = new Vector3(halfWidth - 100f, -halfHeight + 380f, -20f);
 
 		// position credits + labels
-		ps_datas.transform.localPosition = new Vector3(hw - ps_datas.width/2f - 20f, hh - ps_datas.height/2f - 10f, -20f);
+		ps_datas.transform.localPosition = new Vector3(halfWidth - ps_datas.width/2f - 20f, halfHeight - ps_datas.height/2f - 10f, -20f);
 		
-		go_slam_comp.transform.localPosition = new Vector3(-hw + 100f, 0, -20f);
+		go_slam_comp.transform.localPosition = new Vector3(-halfWidth + 100f, 0, -20f);
 		
 		btn_hand.transform.localPosition = new Vector3(280, 100, -1);
 		
-		lbl_daycount.transform.localPosition = new Vector3(hw - 20, hh - 20, -1);
+		lbl_daycount.transform.localPosition = new Vector3(halfWidth - 20, halfHeight - 20, -1);
 		
 		// The mystery box icons stack downward from 80 units below the top edge; each visible icon
 		// pushes the next one down by its own height.
@@ -127,7 +127,7 @@ public class HUD : MonoBehaviour
 		// position mysterybox_buttons
 		if(Gamelogic.Me.saveData.Mysterybox_DoubleStars > 0)
 		{
-			mysterybox_double_stars.transform.localPosition = new Vector3( hw - mysterybox_double_stars.width/2f - 20f, hh - mysterybox_double_stars.height/2f - yPosAdd, -1f);
+			mysterybox_double_stars.transform.localPosition = new Vector3( halfWidth - mysterybox_double_stars.width/2f - 20f, halfHeight - mysterybox_double_stars.height/2f - yPosAdd, -1f);
 			yPosAdd += mysterybox_double_stars.height;
 		}
 		else
@@ -137,7 +137,7 @@ public class HUD : MonoBehaviour
 		
 		if(Gamelogic.Me.saveData.Mysterybox_ExtraThrowingPower > 0)
 		{
-			mysterybox_extra_power.transform.localPosition = new Vector3( hw - mysterybox_extra_power.width/2f - 20f, hh - mysterybox_extra_power.height/2f - yPosAdd, -1f);
+			mysterybox_extra_power.transform.localPosition = new Vector3( halfWidth - mysterybox_extra_power.width/2f - 20f, halfHeight - mysterybox_extra_power.height/2f - yPosAdd, -1f);
 			yPosAdd += mysterybox_extra_power.height;
 		}
 		else
@@ -153,22 +153,22 @@ public class HUD : MonoBehaviour
 		{
 			// Labels are rewritten only when the shown value changes (whole units for distance and
 			// speed, more than 0.1 for height), which keeps text rebuilds out of most frames.
-			if(d != (int) Gamelogic.Instance.Froggy.GetDistance())
+			if(shownDistance != (int) Gamelogic.Instance.Froggy.GetDistance())
 			{
-				d = (int) Gamelogic.Instance.Froggy.GetDistance();
-				lbl_distance.Text = Smile.FONT_COLOR_HUD_DATA +  string.Empty + d;	
+				shownDistance = (int) Gamelogic.Instance.Froggy.GetDistance();
+				lbl_distance.Text = Smile.FONT_COLOR_HUD_DATA +  string.Empty + shownDistance;	
 			}
 				
-			if(Mathf.Abs(h - Gamelogic.Instance.Froggy.GetHeight()) > 0.1f)
+			if(Mathf.Abs(shownHeight - Gamelogic.Instance.Froggy.GetHeight()) > 0.1f)
 			{
-				h = Gamelogic.Instance.Froggy.GetHeight();
-				lbl_height.Text = Smile.FONT_COLOR_HUD_DATA + string.Empty + h.ToString("F1");
+				shownHeight = Gamelogic.Instance.Froggy.GetHeight();
+				lbl_height.Text = Smile.FONT_COLOR_HUD_DATA + string.Empty + shownHeight.ToString("F1");
 			}
 
-			if(s != (int) Gamelogic.Instance.Froggy.GetSpeed())
+			if(shownSpeed != (int) Gamelogic.Instance.Froggy.GetSpeed())
 			{
-				s = (int) Gamelogic.Instance.Froggy.GetSpeed();
-				lbl_speed.Text = Smile.FONT_COLOR_HUD_DATA +  string.Empty + s;	
+				shownSpeed = (int) Gamelogic.Instance.Froggy.GetSpeed();
+				lbl_speed.Text = Smile.FONT_COLOR_HUD_DATA +  string.Empty + shownSpeed;	
 			}
 		}
 		else
@@ -375,12 +375,12 @@ public class HUD : MonoBehaviour
 		
 		// Real time is used so the pulse keeps running while game time is scaled or paused; at 2x
 		// it grows from 0 to 1 in about half a second, then jumps back to 0.
-		sc += (Time.realtimeSinceStartup - lastTime) * 2.0f;
+		handEffectScale += (Time.realtimeSinceStartup - lastTime) * 2.0f;
 		lastTime = Time.realtimeSinceStartup;
 		
-		if(sc >= 1.0f) sc = 0;
+		if(handEffectScale >= 1.0f) handEffectScale = 0;
 		
-		btn_handEffect.transform.localScale = new Vector3(sc, sc, sc);
+		btn_handEffect.transform.localScale = new Vector3(handEffectScale, handEffectScale, handEffectScale);
 	}
 
 	private void Update()
