@@ -40,9 +40,7 @@ public class MainMenuGUI : GUIBar
 				Inited = true;
 
 				PlayHavenManager.instance.BadgeRequest();
-				// The coin provider is passed as a raw enum value cast from 2; keep it in step
-				// with SwarmStore's enum if that changes.
-				SwarmStore.addCoinProvider((SwarmStore.CoinProvider)2);
+				SwarmStore.addCoinProvider(SwarmStore.CoinProvider.GOOGLE_PLAY);
 		}
 
 		/// <summary>
