@@ -30,8 +30,8 @@ public class PauseGUI : GUIPopUp
 		/// Pins the right panel flush with the right screen edge.
 		/// </summary>
 		void positionThis(){
-				float screenwidth = GfxSettings.Instance().GetScreenWidth()/2;
-				ps_right_panel.transform.localPosition = new Vector3(screenwidth - ps_right_panel.width/2, 0, -20);
+				float halfWidth = GfxSettings.Instance().GetScreenWidth()/2;
+				ps_right_panel.transform.localPosition = new Vector3(halfWidth - ps_right_panel.width/2, 0, -20);
 		}
 
 		#region INPUT events
