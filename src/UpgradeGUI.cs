@@ -111,9 +111,9 @@ public class UpgradeGUI : GUIPopUp {
     }
     if (AllUpgrade != null && AllUpgrade.Count > 0) {
       for(int i = 0; i < AllUpgrade.Count; i++) {
-        UpgradeGUIItem tmp = Instantiate(i_card) as UpgradeGUIItem;
-        tmp.Init(AllUpgrade[i]);
-        listEmb.Add(tmp);
+        UpgradeGUIItem card = Instantiate(i_card) as UpgradeGUIItem;
+        card.Init(AllUpgrade[i]);
+        listEmb.Add(card);
       }
       
       // Hosted on Gamelogic.Instance rather than on this popup.
@@ -140,24 +140,24 @@ public class UpgradeGUI : GUIPopUp {
   /// priorities have no defined order.
   /// </summary>
   List<Upgrade> GetUpgradeList() {
-    List<Upgrade> tmp = new List<Upgrade>();
+    List<Upgrade> enabledUpgrades = new List<Upgrade>();
     foreach (Upgrade item in Gamelogic.Me.upgrades.Values) {
       {
         if (item.IsEnabled) {
-          tmp.Add(item);
+          enabledUpgrades.Add(item);
         }
       }
     }
-    for(int j=0;j<tmp.Count;j++) {
-      for(int i=j+1;i<tmp.Count;i++) {
-        if(tmp[j].Priority > tmp[i].Priority) {
-          Upgrade changeItem = tmp[j];
-          tmp[j] = tmp[i];
-          tmp[i] = changeItem;
+    for(int j=0;j<enabledUpgrades.Count;j++) {
+      for(int i=j+1;i<enabledUpgrades.Count;i++) {
+        if(enabledUpgrades[j].Priority > enabledUpgrades[i].Priority) {
+          Upgrade changeItem = enabledUpgrades[j];
+          enabledUpgrades[j] = enabledUpgrades[i];
+          enabledUpgrades[i] = changeItem;
         }
       }
     }
-    return tmp;
+    return enabledUpgrades;
   }
   /// <summary>
   /// sortIndex buckets: 1 upgradable now, 30 not upgradable, 50 locked, 100 maxed. Maxed wins over
@@ -413,13 +413,13 @@ public class UpgradeGUI : GUIPopUp {
     case POINTER_INFO.INPUT_EVENT.MOVE_OFF:
     case POINTER_INFO.INPUT_EVENT.RELEASE_OFF: {
         if(origPos != Vector3.zero) {
-          var tmp = ptr.devicePos;
-          float val = tmp.x - origPos.x;
+          var releasePos = ptr.devicePos;
+          float dx = releasePos.x - origPos.x;
           origPos = Vector3.zero;
 
           // A leftward swipe (negative dx) goes to the next page. Zero or rightward goes back. The
           // page stays within 0..maxPageCount.
-          if(val < 0) {
+          if(dx < 0) {
             if(scrollListPage < maxPageCount) {
               scrollListPage ++;
               scr_list.ScrollToItem(scrollListPage * MAX_UPGRADECARD_COUNT, 1.5f);
