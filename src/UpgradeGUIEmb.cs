@@ -24,9 +24,9 @@ public class UpgradeGUIEmb : MonoBehaviour {
 
     if (upgrades != null) {
       for(int i = 0; i < upgrades.Count; i++) {
-        UpgradeGUIItem tmp = Instantiate(i_card) as UpgradeGUIItem;
-        tmp.Init(upgrades[i]);
-        listItemContainer.MakeChild(tmp.gameObject);
+        UpgradeGUIItem card = Instantiate(i_card) as UpgradeGUIItem;
+        card.Init(upgrades[i]);
+        listItemContainer.MakeChild(card.gameObject);
         // The default spacing of 266 applies to versions not listed.
         float initLength = -266;
         float viewLength = 266f;
@@ -50,8 +50,8 @@ public class UpgradeGUIEmb : MonoBehaviour {
         }
         // Cards are spaced by viewLength from initLength. Three cards on iPhone5 land at x -245, 0
         // and 245, slightly in front at z -0.01.
-        tmp.transform.localPosition = new Vector3(initLength + i * viewLength, initHeight, -0.01f);
-        upgradeCardList.Add(tmp);
+        card.transform.localPosition = new Vector3(initLength + i * viewLength, initHeight, -0.01f);
+        upgradeCardList.Add(card);
       }
     }
     
