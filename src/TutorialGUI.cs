@@ -63,16 +63,16 @@ public class TutorialGUI : GUIPopUp {
     ps_tutorial_3.gameObject.SetActive(false);
     ps_tutorial_4.gameObject.SetActive(false);
     
-    PackedSprite tmp = null;
+    PackedSprite picture = null;
     // A type without a case leaves all four pictures hidden.
     switch(tutorial.Type) {
-      case TutorialSystem.eType.basic: tmp = ps_tutorial_1; break;
-      case TutorialSystem.eType.jetpack: tmp = ps_tutorial_2; break;
-      case TutorialSystem.eType.surf: tmp = ps_tutorial_3; break;
-      case TutorialSystem.eType.lava: tmp = ps_tutorial_4; break;
+      case TutorialSystem.eType.basic: picture = ps_tutorial_1; break;
+      case TutorialSystem.eType.jetpack: picture = ps_tutorial_2; break;
+      case TutorialSystem.eType.surf: picture = ps_tutorial_3; break;
+      case TutorialSystem.eType.lava: picture = ps_tutorial_4; break;
     }
-    if(tmp != null) {
-      tmp.gameObject.SetActive(true);
+    if(picture != null) {
+      picture.gameObject.SetActive(true);
     }
   }
 
