@@ -161,7 +161,7 @@ public class GUIPopUpLayer : MonoBehaviour {
 		while (IsPlayingAnimation()){
 			yield return new WaitForSeconds(0.5f);
 		}
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(upgradePanel, GUILayerPopUps.popup_upgradeGUI)){
 			switch (continueType){
 			case UpgradeGUI.eContinueType.startNewGameMode:
@@ -173,15 +173,15 @@ public class GUIPopUpLayer : MonoBehaviour {
 			}
 			// Stack depth just after this popup was pushed. The loop at the end waits until the
 			// stack falls below that depth, meaning this popup or one beneath it has closed.
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			// The panel reference is taken from the new instance, so later refresh calls reach the
 			// popup that is on screen.
 			upgradePanel = activePopups[activePopups.Count-1].GetComponent<UpgradeGUI>();
 			upgradePanel.Init(continueType);
 		}
-		// activePopup stays 0 when the prefab is missing, so the method returns at once instead of
+		// popupDepth stays 0 when the prefab is missing, so the method returns at once instead of
 		// waiting.
-		while (activePopup != 0 && activePopup <= activePopups.Count){
+		while (popupDepth != 0 && popupDepth <= activePopups.Count){
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -205,14 +205,14 @@ public class GUIPopUpLayer : MonoBehaviour {
 		while (IsPlayingAnimation()){
 			yield return new WaitForSeconds(0.5f);
 		}
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(pausePanel, GUILayerPopUps.popup_pauseGUI)){
 			GoogleAnalytics.Instance.TrackPageview(GoogleAnalytics.eGAPageview.pause);
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			pausePanel = activePopups[activePopups.Count-1].GetComponent<PauseGUI>();
 			pausePanel.Init();
 		}
-		while (activePopup != 0 && activePopup <= activePopups.Count){
+		while (popupDepth != 0 && popupDepth <= activePopups.Count){
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -222,14 +222,14 @@ public class GUIPopUpLayer : MonoBehaviour {
 		while (IsPlayingAnimation()){
 			yield return new WaitForSeconds(0.5f);
 		}
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(iapPanel, GUILayerPopUps.popup_iapGUI)){
 			GoogleAnalytics.Instance.TrackPageview(GoogleAnalytics.eGAPageview.iapScreen);
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			iapPanel = activePopups[activePopups.Count-1].GetComponent<IAP_Screen>();
 			iapPanel.Init();
 		}
-		while (activePopup != 0 && activePopup <= activePopups.Count){
+		while (popupDepth != 0 && popupDepth <= activePopups.Count){
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -246,15 +246,15 @@ public class GUIPopUpLayer : MonoBehaviour {
 		while (IsPlayingAnimation()){
 			yield return new WaitForSeconds(0.5f);
 		}
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(endgamePanel, GUILayerPopUps.popup_endgameGUI)){
 			GoogleAnalytics.Instance.TrackPageview(GoogleAnalytics.eGAPageview.endGame);
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			endgamePanel = activePopups[activePopups.Count-1].GetComponent<EndGameGUI>();
 			// Waits for the end-game panel's own initialisation before waiting for it to close.
 			yield return Gamelogic.Instance.StartCoroutine(endgamePanel.Init(result));
 		}
-		while (activePopup != 0 && activePopup <= activePopups.Count){
+		while (popupDepth != 0 && popupDepth <= activePopups.Count){
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -272,9 +272,9 @@ public class GUIPopUpLayer : MonoBehaviour {
 	/// </summary>
 	public IEnumerator ShowIngameLoading()
 	{
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(ingameLoadingPanel, GUILayerPopUps.popup_ingameLoadingGUI)){
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			ingameLoadingPanel = activePopups[activePopups.Count-1].GetComponent<IngameLoading>();
 			ingameLoadingPanel.Init();
 		}
@@ -286,15 +286,15 @@ public class GUIPopUpLayer : MonoBehaviour {
 		while (IsPlayingAnimation()){
 			yield return new WaitForSeconds(0.5f);
 		}
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(mysteryboxPanel, GUILayerPopUps.popup_mysteryboxGUI)){
 			// Box type is appended to the pageview as a sub-path, e.g. "/" plus the type name.
 			GoogleAnalytics.Instance.TrackPageview(GoogleAnalytics.eGAPageview.mysterybox, "/"+mBox.Type.ToString()+"");
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			mysteryboxPanel = activePopups[activePopups.Count-1].GetComponent<MysteryBoxGUI>();
 			mysteryboxPanel.Init(mBox);
 		}
-		while (activePopup != 0 && activePopup <= activePopups.Count){
+		while (popupDepth != 0 && popupDepth <= activePopups.Count){
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -304,14 +304,14 @@ public class GUIPopUpLayer : MonoBehaviour {
 		while (IsPlayingAnimation()){
 			yield return new WaitForSeconds(0.5f);
 		}
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(tutorialPanel, GUILayerPopUps.popup_tutorialGUI)){
 			GoogleAnalytics.Instance.TrackPageview(GoogleAnalytics.eGAPageview.tutorial, "/"+tutorial.Type.ToString()+"");
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			tutorialPanel = activePopups[activePopups.Count-1].GetComponent<TutorialGUI>();
 			yield return Gamelogic.Instance.StartCoroutine(tutorialPanel.Init(tutorial));
 		}
-		while (activePopup != 0 && activePopup <= activePopups.Count){
+		while (popupDepth != 0 && popupDepth <= activePopups.Count){
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -321,13 +321,13 @@ public class GUIPopUpLayer : MonoBehaviour {
 		while (IsPlayingAnimation()){
 			yield return new WaitForSeconds(0.5f);
 		}
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(resetPopup, GUILayerPopUps.popup_resetPopupGUI)){
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			resetPopup = activePopups[activePopups.Count-1].GetComponent<ResetPopupGUI>();
 			resetPopup.Init();
 		}
-		while (activePopup != 0 && activePopup <= activePopups.Count){
+		while (popupDepth != 0 && popupDepth <= activePopups.Count){
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -339,13 +339,13 @@ public class GUIPopUpLayer : MonoBehaviour {
 			while (IsPlayingAnimation()){
 				yield return new WaitForSeconds(0.5f);
 			}
-			int activePopup = 0;
+			int popupDepth = 0;
 			if (ShowPopUp(exitPopup, GUILayerPopUps.popup_ExitGUI)){
-				activePopup = activePopups.Count;
+				popupDepth = activePopups.Count;
 				exitPopup = activePopups[activePopups.Count-1].GetComponent<ExitGUI>();
 				exitPopup.Init();
 			}
-			while (activePopup != 0 && activePopup <= activePopups.Count){
+			while (popupDepth != 0 && popupDepth <= activePopups.Count){
 				yield return new WaitForSeconds(0.5f);
 			}
 		}
@@ -359,13 +359,13 @@ public class GUIPopUpLayer : MonoBehaviour {
 		while (IsPlayingAnimation()){
 			yield return new WaitForSeconds(0.5f);
 		}
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(dayCounterPopup, GUILayerPopUps.popup_dayCounterPopupGUI)){
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			dayCounterPopup = activePopups[activePopups.Count-1].GetComponent<DayCounterGUI>();
 			dayCounterPopup.Init(day);
 		}
-		while (activePopup != 0 && activePopup <= activePopups.Count){
+		while (popupDepth != 0 && popupDepth <= activePopups.Count){
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -375,13 +375,13 @@ public class GUIPopUpLayer : MonoBehaviour {
 		while (IsPlayingAnimation()){
 			yield return new WaitForSeconds(0.5f);
 		}
-		int activePopup = 0;
+		int popupDepth = 0;
 		if (ShowPopUp(popupOK, GUILayerPopUps.popup_popupOK)){
-			activePopup = activePopups.Count;
+			popupDepth = activePopups.Count;
 			popupOK = activePopups[activePopups.Count-1].GetComponent<PopupOK>();
 			popupOK.Init(desc);
 		}
-		while (activePopup != 0 && activePopup <= activePopups.Count){
+		while (popupDepth != 0 && popupDepth <= activePopups.Count){
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
