@@ -91,8 +91,8 @@ public class IAP_Screen : GUIPopUp
 		{
 			// maxPageCount is the last zero-based page index at three cards per page. 7 packages
 			// give 2 (pages 0 to 2), 6 give 1, and 0 give 0.
-			this.maxPageCount = this.AllIapPackages.Count / 3;
-			if (this.maxPageCount > 0 && this.AllIapPackages.Count % 3 == 0)
+			this.maxPageCount = this.AllIapPackages.Count / MAX_UPGRADECARD_COUNT;
+			if (this.maxPageCount > 0 && this.AllIapPackages.Count % MAX_UPGRADECARD_COUNT == 0)
 			{
 				this.maxPageCount--;
 			}
@@ -126,24 +126,24 @@ public class IAP_Screen : GUIPopUp
 			// Every ID without its own card, such as the coin packs, gets the cash card.
 			for (int i = 0; i < this.AllIapPackages.Count; i++)
 			{
-				IAP_ScreenItem iaP_ScreenItem = null;
+				IAP_ScreenItem card = null;
 				switch (this.AllIapPackages[i].ID)
 				{
 				case IAPPackage.eIDs.facebook:
-					iaP_ScreenItem = (UnityEngine.Object.Instantiate(this.i_card_Facebook) as IAP_ScreenItem);
+					card = (UnityEngine.Object.Instantiate(this.i_card_Facebook) as IAP_ScreenItem);
 					break;
 				case IAPPackage.eIDs.watchVideo:
-					iaP_ScreenItem = (UnityEngine.Object.Instantiate(this.i_card_WatchVideo) as IAP_ScreenItem);
+					card = (UnityEngine.Object.Instantiate(this.i_card_WatchVideo) as IAP_ScreenItem);
 					break;
 				case IAPPackage.eIDs.upgradePack:
-					iaP_ScreenItem = (UnityEngine.Object.Instantiate(this.i_card_Upgrade) as IAP_ScreenItem);
+					card = (UnityEngine.Object.Instantiate(this.i_card_Upgrade) as IAP_ScreenItem);
 					break;
 				default:
-					iaP_ScreenItem = (UnityEngine.Object.Instantiate(this.i_card_Cash) as IAP_ScreenItem);
+					card = (UnityEngine.Object.Instantiate(this.i_card_Cash) as IAP_ScreenItem);
 					break;
 				}
-				iaP_ScreenItem.Init(this.AllIapPackages[i]);
-				this.listEmb.Add(iaP_ScreenItem);
+				card.Init(this.AllIapPackages[i]);
+				this.listEmb.Add(card);
 			}
 			// With no packages, nothing is added and the list stays empty. The coroutine runs on
 			// Gamelogic's object, so its lifetime follows that object and not this popup.
@@ -156,10 +156,10 @@ public class IAP_Screen : GUIPopUp
 		// Cards are added at the end of the frame that created them, in listEmb order, which is
 		// page order. Immunity is set after each card is in the list.
 		yield return new WaitForEndOfFrame();
-		foreach (IAP_ScreenItem ue in this.listEmb)
+		foreach (IAP_ScreenItem card in this.listEmb)
 		{
-			this.scr_list.AddItem(ue.GetComponent<UIListItemContainer>());
-			ue.SetEZGUIImmune();
+			this.scr_list.AddItem(card.GetComponent<UIListItemContainer>());
+			card.SetEZGUIImmune();
 		}
 		yield break;
 	}
@@ -187,24 +187,24 @@ public class IAP_Screen : GUIPopUp
 		// Keeps the order of IAPPackage.iapPackages. The social card is offered until its page has
 		// been shown once, the upgrade pack until the user owns all upgrades, and every other
 		// package always.
-		foreach (IAPPackage iAPPackage in IAPPackage.iapPackages)
+		foreach (IAPPackage package in IAPPackage.iapPackages)
 		{
-			switch (iAPPackage.ID)
+			switch (package.ID)
 			{
 			case IAPPackage.eIDs.facebook:
 				if (!Gamelogic.Me.saveData.IsShowFacebookPage)
 				{
-					list.Add(iAPPackage);
+					list.Add(package);
 				}
 				break;
 			case IAPPackage.eIDs.upgradePack:
 				if (!Gamelogic.Me.HasUserAllUpgrade())
 				{
-					list.Add(iAPPackage);
+					list.Add(package);
 				}
 				break;
 			default:
-				list.Add(iAPPackage);
+				list.Add(package);
 				break;
 			}
 		}
@@ -215,22 +215,22 @@ public class IAP_Screen : GUIPopUp
 	{
 		// Positions are measured from screen centre, so half sizes locate the edges. On a 960x640
 		// screen the continue button sits at (-400, -260).
-		float num = GfxSettings.Instance().GetScreenWidth() / 2f;
-		float num2 = GfxSettings.Instance().GetScreenHeight() / 2f;
+		float halfWidth = GfxSettings.Instance().GetScreenWidth() / 2f;
+		float halfHeight = GfxSettings.Instance().GetScreenHeight() / 2f;
 		this.right_panel.localPosition = new Vector3(0f, 0f, -20f);
-		this.btn_move_left.transform.localPosition = new Vector3(-50f, -num2 + 110f, -2f);
-		this.btn_move_right.transform.localPosition = new Vector3(50f, -num2 + 110f, -2f);
-		this.btn_continue.transform.localPosition = new Vector3(-num + 80f, -num2 + 60f, -2f);
-		this.ps_coin_comp.transform.localPosition = new Vector3(0f, -num2 + 50f, -2f);
+		this.btn_move_left.transform.localPosition = new Vector3(-50f, -halfHeight + 110f, -2f);
+		this.btn_move_right.transform.localPosition = new Vector3(50f, -halfHeight + 110f, -2f);
+		this.btn_continue.transform.localPosition = new Vector3(-halfWidth + 80f, -halfHeight + 60f, -2f);
+		this.ps_coin_comp.transform.localPosition = new Vector3(0f, -halfHeight + 50f, -2f);
 	}
 
 	public void Refresh()
 	{
-		foreach (IAP_ScreenItem current in this.listEmb)
+		foreach (IAP_ScreenItem card in this.listEmb)
 		{
-			if (current != null)
+			if (card != null)
 			{
-				current.ReInit();
+				card.ReInit();
 			}
 		}
 		this.UpdateLabels();
@@ -328,11 +328,11 @@ public class IAP_Screen : GUIPopUp
 				if (this.origPos != Vector3.zero)
 				{
 					Vector3 devicePos = ptr.devicePos;
-					float num = devicePos.x - this.origPos.x;
+					float deltaX = devicePos.x - this.origPos.x;
 					this.origPos = Vector3.zero;
 					// A finger moving left goes to the next page. Any other movement, including
 					// none, goes back one page. The page stays within 0..maxPageCount.
-					if (num < 0f)
+					if (deltaX < 0f)
 					{
 						if (this.scrollListPage < this.maxPageCount)
 						{
