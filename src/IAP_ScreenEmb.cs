@@ -24,37 +24,37 @@ public class IAP_ScreenEmb : MonoBehaviour
 	{
 		this.positionIOS();
 		this._iapPackages = iapPackages;
-		foreach (IAP_ScreenItem current in this.upgradeCardList)
+		foreach (IAP_ScreenItem card in this.upgradeCardList)
 		{
-			UnityEngine.Object.Destroy(current.gameObject);
+			UnityEngine.Object.Destroy(card.gameObject);
 		}
 		this.upgradeCardList.Clear();
 		if (iapPackages != null)
 		{
 			for (int i = 0; i < iapPackages.Count; i++)
 			{
-				IAP_ScreenItem iaP_ScreenItem = null;
+				IAP_ScreenItem card = null;
 				switch (iapPackages[i].ID)
 				{
 				case IAPPackage.eIDs.facebook:
-					iaP_ScreenItem = (UnityEngine.Object.Instantiate(this.i_card_Facebook) as IAP_ScreenItem);
+					card = (UnityEngine.Object.Instantiate(this.i_card_Facebook) as IAP_ScreenItem);
 					break;
 				case IAPPackage.eIDs.watchVideo:
-					iaP_ScreenItem = (UnityEngine.Object.Instantiate(this.i_card_WatchVideo) as IAP_ScreenItem);
+					card = (UnityEngine.Object.Instantiate(this.i_card_WatchVideo) as IAP_ScreenItem);
 					break;
 				case IAPPackage.eIDs.upgradePack:
-					iaP_ScreenItem = (UnityEngine.Object.Instantiate(this.i_card_Upgrade) as IAP_ScreenItem);
+					card = (UnityEngine.Object.Instantiate(this.i_card_Upgrade) as IAP_ScreenItem);
 					break;
 				default:
-					iaP_ScreenItem = (UnityEngine.Object.Instantiate(this.i_card_Cash) as IAP_ScreenItem);
+					card = (UnityEngine.Object.Instantiate(this.i_card_Cash) as IAP_ScreenItem);
 					break;
 				}
-				iaP_ScreenItem.Init(iapPackages[i]);
-				this.listItemContainer.MakeChild(iaP_ScreenItem.gameObject);
+				card.Init(iapPackages[i]);
+				this.listItemContainer.MakeChild(card.gameObject);
 				// The first card sits one step left of centre. On iPhone5, -245 + i*245 gives
 				// -245, 0, 245; other versions use 266 and iPhone/iPad 215.
-				float x = -266f;
-				float x2 = 266f;
+				float firstX = -266f;
+				float stepX = 266f;
 				float y = 0f;
 				GfxSettings.eVersionType version = GfxSettings.Instance().GetVersion();
 				if (version != GfxSettings.eVersionType.iPhone5)
@@ -63,27 +63,27 @@ public class IAP_ScreenEmb : MonoBehaviour
 					{
 						if (version == GfxSettings.eVersionType.iPad)
 						{
-							x = -215f;
-							x2 = 215f;
+							firstX = -215f;
+							stepX = 215f;
 							y = 0f;
 						}
 					}
 					else
 					{
-						x = -215f;
-						x2 = 215f;
+						firstX = -215f;
+						stepX = 215f;
 						y = 0f;
 					}
 				}
 				else
 				{
-					x = -245f;
-					x2 = 245f;
+					firstX = -245f;
+					stepX = 245f;
 					y = 0f;
 				}
 				// A z of -0.01 places each card just in front of its container.
-				iaP_ScreenItem.transform.localPosition = new Vector3(x + (float)i * x2, y, -0.01f);
-				this.upgradeCardList.Add(iaP_ScreenItem);
+				card.transform.localPosition = new Vector3(firstX + (float)i * stepX, y, -0.01f);
+				this.upgradeCardList.Add(card);
 			}
 		}
 	}
@@ -92,11 +92,11 @@ public class IAP_ScreenEmb : MonoBehaviour
 	{
 		if (this.upgradeCardList != null)
 		{
-			foreach (IAP_ScreenItem current in this.upgradeCardList)
+			foreach (IAP_ScreenItem card in this.upgradeCardList)
 			{
-				if (current != null)
+				if (card != null)
 				{
-					current.ReInit();
+					card.ReInit();
 				}
 			}
 		}
@@ -107,11 +107,11 @@ public class IAP_ScreenEmb : MonoBehaviour
 		this.btn_bgr.gameObject.layer = LayerMask.NameToLayer("EZGUI Immune");
 		if (this.upgradeCardList != null)
 		{
-			foreach (IAP_ScreenItem current in this.upgradeCardList)
+			foreach (IAP_ScreenItem card in this.upgradeCardList)
 			{
-				if (current != null)
+				if (card != null)
 				{
-					current.SetEZGUIImmune();
+					card.SetEZGUIImmune();
 				}
 			}
 		}
