@@ -53,8 +53,8 @@ public sealed class GoogleAnalyticsHelper
         long cookie2 = UnityEngine.Random.Range(1000000000, 2000000000);
         long epochTime = GetEpochTime();
 
-        string extraConstant = "%3D";
-        string semicolon = "%7C";
+        string equalsSign = "%3D";
+        string pipe = "%7C";
         string spacebar = "+";
 
         // The same epoch second fills the first, previous and current visit slots of the cookie.
@@ -68,9 +68,9 @@ public sealed class GoogleAnalyticsHelper
 
 
 
-        string enconded_string_first = "utmcsr" + extraConstant + "(direct)" + semicolon
-                        + "utmccn" + extraConstant + "(direct)" + semicolon
-                        + "utmcmd" + extraConstant + "(none)" + UnityEngine.WWW.EscapeURL(";");
+        string enconded_string_first = "utmcsr" + equalsSign + "(direct)" + pipe
+                        + "utmccn" + equalsSign + "(direct)" + pipe
+                        + "utmcmd" + equalsSign + "(none)" + UnityEngine.WWW.EscapeURL(";");
 
         string cookieZ = cookie1 + "."
                               + epochTime + ".2.2."
@@ -98,7 +98,7 @@ public sealed class GoogleAnalyticsHelper
         post.Add("utmr", "-");
         post.Add("utmp", WWW.EscapeURL(page));
         post.Add("utmac", accountid);
-        post.Add("utmcc", "__utma" + extraConstant + cookieNumbers + "__utmz" + extraConstant + cookieZ);
+        post.Add("utmcc", "__utma" + equalsSign + cookieNumbers + "__utmz" + equalsSign + cookieZ);
 
         if (category.Length > 0 && action.Length > 0)
         {
