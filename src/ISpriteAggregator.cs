@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// These three delegates convert between asset paths and GUIDs and load assets during aggregation.
 /// </summary>
-public delegate string GUIDFromPathDelegate(string guid);
+public delegate string GUIDFromPathDelegate(string path);
 public delegate Object LoadAssetDelegate(string path, System.Type type);
-public delegate string PathFromGUIDDelegate(string path);
+public delegate string PathFromGUIDDelegate(string guid);
 
 public interface ISpriteAggregator
 {
